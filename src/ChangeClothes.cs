@@ -94,7 +94,7 @@ public class ChangeClothes : MonoBehaviour
 			{
 				btn[i].transform.GetChild(0).GetComponent<Text>().text = GD[i].Items[ClothesInt[i]].GetComponent<ClothingInfo>().NameKOR;
 			}
-            else if(MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.Chinese)
+            else if(MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.ChineseSimplified)
 			{
 				btn[i].transform.GetChild(0).GetComponent<Text>().text = GD[i].Items[ClothesInt[i]].GetComponent<ClothingInfo>().NameCHI;
 			}
@@ -188,7 +188,7 @@ public class ChangeClothes : MonoBehaviour
                     DescTitleText.text = GD[i].Items[ClothesInt[i]].GetComponent<ClothingInfo>().NameKOR;
                     DescText.text = GD[i].Items[ClothesInt[i]].GetComponent<ClothingInfo>().InfoKOR;
 				}
-                else if(MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.Chinese)
+                else if(MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.ChineseSimplified)
 				{
 					btn[i].transform.GetChild(0).GetComponent<Text>().text = GD[i].Items[ClothesInt[i]].GetComponent<ClothingInfo>().NameCHI;
                     

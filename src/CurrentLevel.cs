@@ -507,9 +507,9 @@ public class CurrentLevel : MonoBehaviour {
         {
             print(Globals.IFlvls[(Globals.level + 1)]);
             // IFlvls is indexed by build index. A 0 entry is passed over, at most two in a row, so
-            // the array must reach level + 2. When this level's entry equals IFlvlcount, the next
-            // scene is loaded without that check.
-            if (Globals.IFlvls[Globals.level] == Globals.IFlvlcount)
+            // the array must reach level + 2. On the run's last Iron level (IFlvl has reached
+            // IFlvlcount), the next scene is loaded without that check.
+            if (Globals.IFlvl == Globals.IFlvlcount)
             {
                 ChangeScene(Globals.level + 1);
             }

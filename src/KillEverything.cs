@@ -4,7 +4,7 @@ public class KillEverything : MonoBehaviour //KILLS EVERYTHING THAT COLLIDES WIT
 {
     void OnTriggerEnter(Collider col)
     {
-        // Destroys only the entering Collider component. Its GameObject stays.
-        Destroy(col);
+        // Destroys the whole object that entered.
+        Destroy(col.gameObject);
     }
 }

@@ -52,7 +52,7 @@ public class LevelSelector : MonoBehaviour
         {
             print("Reset time for level " + CurrentLevel);
             // Skipped levels are never reset. SetLevel reloads the save so the new time shows.
-            SC.SaveLevelTime(CurrentLevel, 999);
+            SC.SaveLevelTime(CurrentLevel, 1000);
             SetLevel(CurrentLevel);
         }
     }

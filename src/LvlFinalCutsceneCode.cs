@@ -101,7 +101,7 @@ public class LvlFinalCutsceneCode : MonoBehaviour
                         {
                             Text_Levellist[i].text = "레벨 " + skippedlevels[i] + ": " + LInfo[skippedlevels[i]].GetComponent<LevelInfo>().NameKOR;
                         }
-                        else if (MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.Chinese)
+                        else if (MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.ChineseSimplified)
                         {
                             Text_Levellist[i].text = "关卡 " + skippedlevels[i] + ": " + LInfo[skippedlevels[i]].GetComponent<LevelInfo>().NameCHI;
                         }
@@ -171,7 +171,7 @@ public class LvlFinalCutsceneCode : MonoBehaviour
                 {
                     LevelSkipText.text = "(건너 뛰려면 A 키를 길게 누르세요)";
                 }
-                else if (MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.Chinese)
+                else if (MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.ChineseSimplified)
                 {
                     LevelSkipText.text = "（按住A键跳过）";
                 }
@@ -198,7 +198,7 @@ public class LvlFinalCutsceneCode : MonoBehaviour
                 {
                     LevelSkipText.text = "(건너 뛰려면 ESC 키를 길게 누르세요)";
                 }
-                else if (MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.Chinese)
+                else if (MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.ChineseSimplified)
                 {
                     LevelSkipText.text = "（按住Esc键跳过）";
                 }
