@@ -32,7 +32,15 @@ namespace UnityEngine.UI
 
     public class InputField : MonoBehaviour
     {
-        public string text = "";
+        string m_Text = "";
+
+        /// <summary>Null reads as "", as in Unity.</summary>
+        public string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+
         public bool isFocused { get; private set; }
 
         public void ActivateInputField() { isFocused = true; }
