@@ -165,7 +165,7 @@ public class SaveCode : MonoBehaviour
 		} else {
 			data.IF_time += currenttime;	
 		}
-		if (level == SceneManager.sceneCountInBuildSettings-2) {
+		if (Globals.IFlvl == Globals.IFlvlcount) {
 			data.IF_final = data.IF_time;
 		}
 		print("saving Iron Fella progress for level " + level + ", time: " + currenttime + ", total time: " + data.IF_time);
