@@ -347,6 +347,7 @@ public class SaveCode : MonoBehaviour
 		{
             print(e);
 			print("Couldn't update database, Creating new");
+			if (file != null) file.Close();
 			CreateFile(platform);
 		}
 
