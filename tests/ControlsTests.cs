@@ -1,0 +1,77 @@
+// Job 10: controls.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ControlsTests
+{
+    private static string Binding(string show, string slot)
+    {
+        string line = show.Split('\n').First(l => l.Contains("Controls/Buttons/Button-" + slot + "/Binding:"));
+        return line.Substring(line.IndexOf(": ") + 2).TrimEnd('\r');
+    }
+
+    [Fact]
+    public void RebindSaveLoadResetAndMoveStick()
+    {
+        using (Harness h = new Harness(setup: OptionsTests.AtMenu))
+        {
+            OptionsTests.Open(h, 7);
+            h.Run("frames 1");
+            Assert.Equal("A", Binding(h.Run("show"), "Leftstilt"));
+            Assert.Equal("Action4", Binding(h.Run("show"), "RetryPad"));
+            h.Run(OptionsTests.Taps("DownArrow", 3));
+            h.Run("tap Return", "frames 2");
+            Assert.Equal("_", Binding(h.Run("show"), "Leftstilt"));
+            h.Run("tap K", "frames 10");
+            Assert.Equal("K", Binding(h.Run("show"), "Leftstilt"));
+
+            // Row 10 (row 9 is a title): the first toggle picks the right stick.
+            h.Run(OptionsTests.Taps("DownArrow", 6));
+            h.Run("tap RightArrow", "frames 2");
+            Assert.Equal("Right Stick", Binding(h.Run("show"), "Movestick"));
+            h.Run("tap LeftArrow", "frames 2");
+            Assert.Equal("Left Stick", Binding(h.Run("show"), "Movestick"));
+
+            h.Run(OptionsTests.Taps("UpArrow", 8));
+            h.Run("tap Return", "frames 2");
+            Assert.Contains("Left=K:K,", PlayerPrefs.GetString("Bindings"));
+
+            OptionsTests.NextStart(h);
+            OptionsTests.Open(h, 7);
+            h.Run("frames 1");
+            Assert.Equal("K", Binding(h.Run("show"), "Leftstilt"));
+            Assert.Equal("Left Stick", Binding(h.Run("show"), "Movestick"));
+            h.Run(OptionsTests.Taps("DownArrow", 2));
+            h.Run("tap Return", "frames 2");
+            Assert.Equal("A", Binding(h.Run("show"), "Leftstilt"));
+        }
+    }
+
+    [Fact]
+    public void EachSlotRebindsItsOwnActionAndBinding()
+    {
+        string[] slots = { "Leftstilt", "Rightstilt", "Crouch", "Use", "Bail", "Retry", "CrouchPad", "UsePad", "BailPad", "RetryPad" };
+        string[] keys = { "E", "F", "G", "H", "I", "J", "K", "L", "M", "O" };
+        using (Harness h = new Harness(setup: OptionsTests.AtMenu))
+        {
+            OptionsTests.Open(h, 7);
+            h.Run(OptionsTests.Taps("DownArrow", 2));
+            for (int i = 0; i < slots.Length; i++)
+            {
+                h.Run(OptionsTests.Taps("DownArrow", i == 6 ? 2 : 1));
+                h.Run("tap Return", "frames 2", "tap " + keys[i], "frames 10");
+            }
+            string s = h.Run("show");
+            for (int i = 0; i < slots.Length; i++)
+            {
+                Assert.Equal(keys[i], Binding(s, slots[i]));
+            }
+            h.Run(OptionsTests.Taps("UpArrow", 12));
+            h.Run("tap Return", "frames 2");
+            Assert.Equal("Left=K:E,P:LeftTrigger\nRight=K:F,P:RightTrigger\nForward=K:W,P:LeftStickUp\n"
+                + "Back=K:S,P:LeftStickDown\nCrouch=K:G,K:K\nUse=K:H,K:L\nBail=K:I,K:M\nRetry=K:J,K:O\n",
+                PlayerPrefs.GetString("Bindings"));
+        }
+    }
+}
