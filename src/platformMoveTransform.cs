@@ -13,6 +13,7 @@ public class PlatformMoveTransform : MonoBehaviour {
 		// Moves along local z between here and here+HowFar.
 		here=transform.localPosition.z;
 		there=here+HowFar;
+		speedVar=speed;
 		
 		Debug.Log("here: "+here+", there: "+there);
 	}
