@@ -146,6 +146,7 @@ public static partial class LevelScenes
             cl.ach_IF_win = "ach_ironfella";
         }
         PauseMenu(ui, cl);
+        LevelMechanics.Add(buildIndex);
 
         // Level 1 has no intro: it starts itself.
         if (buildIndex == 1)
