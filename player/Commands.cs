@@ -13,7 +13,7 @@ using UnityEngine.UI;
 public static class Commands
 {
     public const string Usage = "commands: frames N | key K | unkey K | tap K | pad C [V] | mouse DX DY | move OBJ X Y Z"
-        + " | touch A B | hit A B | leave A B | point OBJ | show [OBJ]";
+        + " | touch A B | hit A B | leave A B | point OBJ | show";
 
     // Keys held by tap, released after the next frame.
     private static readonly List<KeyCode> tapped = new List<KeyCode>();
@@ -102,11 +102,6 @@ public static class Commands
                 EventSystem.PointerEnter(Obj(w[1]));
                 break;
             case "show":
-                if (w.Length > 1)
-                {
-                    ShowObject.Print(Obj(w[1]), output);
-                    break;
-                }
                 Show(output);
                 break;
             default:

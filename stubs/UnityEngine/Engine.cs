@@ -52,6 +52,10 @@ namespace UnityEngine
             PlayerPrefs.Reset();
             Random.s_Random = new System.Random(1);
             Physics.Reset();
+            Screen.SetResolution(1920, 1080, true);
+            QualitySettings.vSyncCount = 1;
+            Cursor.visible = true;
+            Cursor.lockState = CursorLockMode.None;
             InControl.InputManager.Reset();
             Steamworks.SteamAPI.Reset();
         }
