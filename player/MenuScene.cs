@@ -16,13 +16,6 @@ public static partial class MenuScene
     /// </summary>
     public const int GameVer = 1;
 
-    // Order of the texts in a "ENG|SWE|FIN|KOR|CHI|FRA" label.
-    private static readonly SystemLanguage[] Langs =
-    {
-        SystemLanguage.English, SystemLanguage.Swedish, SystemLanguage.Finnish,
-        SystemLanguage.Korean, SystemLanguage.ChineseSimplified, SystemLanguage.French
-    };
-
     private const string BackText = "Back|Tillbaka|Takaisin|뒤로|返回|Retour";
 
     private static AudioMixer mixer;
@@ -34,14 +27,14 @@ public static partial class MenuScene
         ppp = ScriptableObject.CreateInstance<PostProcessingProfile>();
 
         // SteamCode comes first and turns "Code" on from its Start (scene 0).
-        GameObject steam = Node("SteamCode", null);
+        GameObject steam = LevelScenes.Obj("SteamCode", null);
         SteamCode steamCode = steam.AddComponent<SteamCode>();
-        GameObject error = Node("ErrorSteam", null);
-        Label("Text", error.transform, "Steam is not running.");
+        GameObject error = LevelScenes.Obj("ErrorSteam", null);
+        LevelScenes.Txt("Text", error.transform, "Steam is not running.");
         Engine.MakeAsset(error);
         steamCode.ErrorSteam = error;
 
-        GameObject code = Node("Code", null, false);
+        GameObject code = LevelScenes.Obj("Code", null, false);
         steamCode.Code = code;
         code.AddComponent<SaveCode>();
         MainMenuCode mmc = code.AddComponent<MainMenuCode>();
@@ -51,24 +44,24 @@ public static partial class MenuScene
         mmc.ppp = ppp;
 
         // What every menu panel finds on its Start.
-        Node("SelectIndicator", null);
+        LevelScenes.Obj("SelectIndicator", null);
         foreach (string a in new[] { "Audio_Enter", "Audio_Back", "Audio_Up", "Audio_Down" })
         {
-            Node(a, null).AddComponent<AudioSource>().clip = new AudioClip(a, 0.2f);
+            LevelScenes.Obj(a, null).AddComponent<AudioSource>().clip = new AudioClip(a, 0.2f);
         }
 
         // Code's child 0 is the main panel, shown at once when coming back from a level.
-        GameObject main = Node("Menu", code.transform, false);
+        GameObject main = LevelScenes.Obj("Menu", code.transform, false);
         mmc.Menu = main;
         GameObject fella = MenuFella(code.transform);
-        GameObject fellaCam = Node("FellaCam", null);
+        GameObject fellaCam = LevelScenes.Obj("FellaCam", null);
         fellaCam.AddComponent<Camera>();
         fellaCam.transform.position = new Vector3(0f, -101f, -10f);
 
         // Shown once the intro is over; btnBG's show animation turns the main panel on.
-        GameObject permanent = Node("PermanentElements", null, false);
+        GameObject permanent = LevelScenes.Obj("PermanentElements", null, false);
         mmc.PermanentElements = permanent;
-        GameObject bg = UiNode("btnBG", permanent.transform);
+        GameObject bg = LevelScenes.Rect("btnBG", permanent.transform).gameObject;
         mmc.btnBG = bg;
         SetThingsUp show = bg.AddComponent<SetThingsUp>();
         show.UE1.AddPersistentListener(() => main.SetActive(true));
@@ -77,7 +70,7 @@ public static partial class MenuScene
         Animation anim = bg.AddComponent<Animation>();
         anim.AddClip(clip, clip.name);
         anim.clip = clip;
-        GameObject press = Label("PressStart", permanent.transform,
+        GameObject press = LevelScenes.Txt("PressStart", permanent.transform,
             "Press any key|Tryck på valfri tangent|Paina mitä tahansa näppäintä|아무 키나 누르세요|按任意键|Appuyez sur une touche").gameObject;
         press.SetActive(false);
         mmc.PressStart = press;
@@ -113,26 +106,26 @@ public static partial class MenuScene
     /// </summary>
     private static GameObject[] Intro(MainMenuCode mmc)
     {
-        GameObject title = Node("Intro_Splash", null);
-        Label("Text", title.transform, "Welcome|Välkommen|Tervetuloa|환영합니다|欢迎|Bienvenue");
+        GameObject title = LevelScenes.Obj("Intro_Splash", null);
+        LevelScenes.Txt("Text", title.transform, "Welcome|Välkommen|Tervetuloa|환영합니다|欢迎|Bienvenue");
 
         MenuInteract lang = IntroStep("Intro_Lang", out Transform buttons);
         string[] names = { "English", "Svenska", "Suomi", "한국어", "简体中文", "Français" };
-        for (int i = 0; i < Langs.Length; i++)
+        for (int i = 0; i < LevelScenes.Langs.Length; i++)
         {
-            SystemLanguage l = Langs[i];
-            HoverCode h = Btn(buttons, "Button-" + Langs[i], names[i], lang, () => MultiLanguageManager.SetLanguage(l));
+            SystemLanguage l = LevelScenes.Langs[i];
+            HoverCode h = Btn(buttons, "Button-" + LevelScenes.Langs[i], names[i], lang, () => MultiLanguageManager.SetLanguage(l));
             h.UE_Click.AddPersistentListener(mmc.NextIntro);
         }
 
         MenuInteract pad = IntroStep("Intro_Gamepad", out buttons);
-        Label("Text_Gamepad", pad.transform, "This game is best played with a gamepad.|Spelet spelas bäst med en handkontroll."
+        LevelScenes.Txt("Text_Gamepad", pad.transform, "This game is best played with a gamepad.|Spelet spelas bäst med en handkontroll."
             + "|Peliä on parasta pelata peliohjaimella.|이 게임은 게임패드로 플레이하는 것이 가장 좋습니다.|建议使用手柄进行游戏。"
             + "|Ce jeu se joue de préférence avec une manette.");
         Btn(buttons, "Button-OK", "OK", pad, mmc.NextIntro);
 
         MenuInteract update = IntroStep("Intro_Update", out buttons);
-        Label("Text_Update", update.transform, "The game has been updated.|Spelet har uppdaterats.|Peli on päivitetty."
+        LevelScenes.Txt("Text_Update", update.transform, "The game has been updated.|Spelet har uppdaterats.|Peli on päivitetty."
             + "|게임이 업데이트되었습니다.|游戏已更新。|Le jeu a été mis à jour.");
         Btn(buttons, "Button-OK", "OK", update, mmc.NextIntro);
 
@@ -150,7 +143,7 @@ public static partial class MenuScene
     private static void BuildMain(Panels p, MainMenuCode mmc)
     {
         MenuInteract mi = p.Main.AddComponent<MenuInteract>();
-        Transform b = Node("Buttons", p.Main.transform).transform;
+        Transform b = LevelScenes.Obj("Buttons", p.Main.transform).transform;
         Btn(b, "Button-Quit", "Quit|Avsluta|Lopeta|종료|退出|Quitter", mi, mmc.Quit);
         Btn(b, "Button-NewGame", "New game|Nytt spel|Uusi peli|새 게임|新游戏|Nouvelle partie", mi, () => Open(p.Main, p.NewGame));
         Btn(b, "Button-Continue", "Continue|Fortsätt|Jatka|계속하기|继续|Continuer", mi, mi.ContinueGame);
@@ -171,16 +164,16 @@ public static partial class MenuScene
     /// </summary>
     private static GameObject MenuFella(Transform parent)
     {
-        GameObject fella = Node("Fella", parent);
+        GameObject fella = LevelScenes.Obj("Fella", parent);
         fella.transform.position = new Vector3(0f, -102f, 0f);
         fella.AddComponent<Animation>();
         fella.AddComponent<CapsuleCollider>();
-        GameObject body = Node("Guy-Torso", fella.transform);
+        GameObject body = LevelScenes.Obj("Guy-Torso", fella.transform);
         body.AddComponent<CapsuleCollider>();
-        GameObject hat = Node("Hat", body.transform);
-        Node("Guy-Head", body.transform).AddComponent<CapsuleCollider>();
-        GameObject face = Node("Face", body.transform);
-        GameObject neck = Node("Neck", body.transform);
+        GameObject hat = LevelScenes.Obj("Hat", body.transform);
+        LevelScenes.Obj("Guy-Head", body.transform).AddComponent<CapsuleCollider>();
+        GameObject face = LevelScenes.Obj("Face", body.transform);
+        GameObject neck = LevelScenes.Obj("Neck", body.transform);
 
         List<GetDressed> gd = new List<GetDressed> { fella.AddComponent<GetDressed>() };
         foreach (GameObject slot in new[] { hat, face, neck })
@@ -189,7 +182,7 @@ public static partial class MenuScene
         }
         foreach (string name in new[] { "Shirt", "Pants", "Shoes", "Stilts" })
         {
-            GameObject slot = Node(name, fella.transform);
+            GameObject slot = LevelScenes.Obj(name, fella.transform);
             if (name == "Shirt" || name == "Pants")
             {
                 slot.AddComponent<MeshRenderer>();
@@ -221,7 +214,7 @@ public static partial class MenuScene
 
     private static MeshRenderer[] Renderers(Transform parent, params string[] names)
     {
-        return names.Select(n => Node(n, parent).AddComponent<MeshRenderer>()).ToArray();
+        return names.Select(n => LevelScenes.Obj(n, parent).AddComponent<MeshRenderer>()).ToArray();
     }
 
     private static void Open(GameObject from, GameObject to)
@@ -230,59 +223,14 @@ public static partial class MenuScene
         to.SetActive(true);
     }
 
-    private static GameObject Node(string name, Transform parent, bool active = true)
-    {
-        GameObject go = new GameObject(name);
-        if (parent != null)
-        {
-            go.transform.SetParent(parent, false);
-        }
-        if (!active)
-        {
-            go.SetActive(false);
-        }
-        return go;
-    }
-
-    /// <summary>
-    /// A UI object: its transform is a RectTransform.
-    /// </summary>
-    private static GameObject UiNode(string name, Transform parent)
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent, false);
-        return go;
-    }
-
-    /// <summary>
-    /// A Text; "ENG|SWE|FIN|KOR|CHI|FRA" makes it a MultiLanguageText.
-    /// </summary>
-    private static Text Label(string name, Transform parent, string text)
-    {
-        Text t = Node(name, parent).AddComponent<Text>();
-        string[] parts = text.Split('|');
-        t.text = parts[0];
-        if (parts.Length > 1)
-        {
-            MultiLanguageText mlt = t.gameObject.AddComponent<MultiLanguageText>();
-            mlt.traductions = new Traduction[parts.Length];
-            for (int i = 0; i < parts.Length; i++)
-            {
-                mlt.traductions[i] = new Traduction(Langs[i]);
-                mlt.traductions[i].text = parts[i];
-            }
-        }
-        return t;
-    }
-
     /// <summary>
     /// A panel: MenuInteract and its "Buttons".
     /// </summary>
     private static MenuInteract Panel(string name, Transform parent, bool active, out Transform buttons)
     {
-        GameObject go = Node(name, parent, active);
+        GameObject go = LevelScenes.Obj(name, parent, active);
         MenuInteract mi = go.AddComponent<MenuInteract>();
-        buttons = Node("Buttons", go.transform).transform;
+        buttons = LevelScenes.Obj("Buttons", go.transform).transform;
         return mi;
     }
 
@@ -303,7 +251,7 @@ public static partial class MenuScene
     /// </summary>
     private static HoverCode Btn(Transform buttons, string name, string label, MenuInteract mi, UnityAction click)
     {
-        GameObject go = Node(name, buttons);
+        GameObject go = LevelScenes.Obj(name, buttons);
         go.tag = "Button";
         HoverCode h = go.AddComponent<HoverCode>();
         h.MI = mi;
@@ -313,7 +261,7 @@ public static partial class MenuScene
         }
         if (label != null)
         {
-            Label("Text", go.transform, label);
+            LevelScenes.Txt("Text", go.transform, label);
         }
         return h;
     }
@@ -324,15 +272,15 @@ public static partial class MenuScene
     private static HoverCode Row(Transform buttons, string name, string label, MenuInteract mi, UnityAction less,
         UnityAction more)
     {
-        GameObject row = Node(name, buttons);
+        GameObject row = LevelScenes.Obj(name, buttons);
         row.tag = "ButtonPlus";
-        GameObject value = Node("Value", row.transform);
+        GameObject value = LevelScenes.Obj("Value", row.transform);
         value.AddComponent<Text>();
         HoverCode h = value.AddComponent<HoverCode>();
         h.MI = mi;
         h.UE_Less.AddPersistentListener(less);
         h.UE_More.AddPersistentListener(more);
-        Label("Label", row.transform, label);
+        LevelScenes.Txt("Label", row.transform, label);
         return h;
     }
 }

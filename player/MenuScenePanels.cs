@@ -18,9 +18,9 @@ public static partial class MenuScene
         ng.Img_None = new Texture("Img_None");
         ng.Img_SP = new Texture("Img_SP");
         ng.Img_IF = new Texture("Img_IF");
-        Node("NewGameImage", p.NewGame.transform).AddComponent<RawImage>();
-        ng.DescText = Label("DescText", p.NewGame.transform, "");
-        Label("Title", b, "New game|Nytt spel|Uusi peli|새 게임|新游戏|Nouvelle partie");
+        LevelScenes.Obj("NewGameImage", p.NewGame.transform).AddComponent<RawImage>();
+        ng.DescText = LevelScenes.Txt("DescText", p.NewGame.transform, "");
+        LevelScenes.Txt("Title", b, "New game|Nytt spel|Uusi peli|새 게임|新游戏|Nouvelle partie");
         HoverCode[] hover =
         {
             b.GetChild(0).GetComponent<HoverCode>(),
@@ -43,8 +43,8 @@ public static partial class MenuScene
         MenuInteract mi = SubPanel("LevelSelect", p.Main, out Transform b);
         p.LevelSelect = mi.gameObject;
         LevelSelector ls = p.LevelSelect.AddComponent<LevelSelector>();
-        Label("Text_LevelInfo", p.LevelSelect.transform, "");
-        GameObject video = Node("VideoImage", p.LevelSelect.transform);
+        LevelScenes.Txt("Text_LevelInfo", p.LevelSelect.transform, "");
+        GameObject video = LevelScenes.Obj("VideoImage", p.LevelSelect.transform);
         video.AddComponent<VideoPlayer>();
         video.AddComponent<StreamVideo>();
         HoverCode level = Btn(b, "Button-Level", "", mi, ls.LoadLevel);
@@ -56,16 +56,16 @@ public static partial class MenuScene
         MenuInteract lmi = SubPanel("LeaderboardsCanvas", p.LevelSelect, out Transform lb);
         ls.LeaderboardsCanvas = lmi.gameObject;
         LeaderboardMenu menu = lmi.gameObject.AddComponent<LeaderboardMenu>();
-        GameObject sort = Node("btn_Leaderboards", lb);
+        GameObject sort = LevelScenes.Obj("btn_Leaderboards", lb);
         sort.tag = "Button";
         HoverCode h = sort.AddComponent<HoverCode>();
         h.MI = lmi;
         h.UE_Click.AddPersistentListener(menu.LeaderboardSort);
-        Label("Top", sort.transform, "Top scores|Bästa resultat|Parhaat tulokset|최고 점수|最高分|Meilleurs scores");
-        Label("AroundMe", sort.transform, "Around me|Runt mig|Omat lähellä|내 주변|我的附近|Autour de moi")
+        LevelScenes.Txt("Top", sort.transform, "Top scores|Bästa resultat|Parhaat tulokset|최고 점수|最高分|Meilleurs scores");
+        LevelScenes.Txt("AroundMe", sort.transform, "Around me|Runt mig|Omat lähellä|내 주변|我的附近|Autour de moi")
             .gameObject.SetActive(false);
         menu.btn_Leaderboards = sort;
-        GameObject board = Node("SteamLeaderboard", lmi.transform);
+        GameObject board = LevelScenes.Obj("SteamLeaderboard", lmi.transform);
         board.AddComponent<Text>();
         menu.SLUI = board.AddComponent<SteamLeaderboardsUI>();
     }
@@ -101,9 +101,9 @@ public static partial class MenuScene
             o.DOF);
         o.btnReflections = Toggle(b, "btnReflections", "Reflections|Reflektioner|Heijastukset|반사|反射|Réflexions", mi, o.Reflections);
         string[] names = { "English", "Svenska", "Suomi", "한국어", "简体中文", "Français" };
-        for (int i = 0; i < Langs.Length; i++)
+        for (int i = 0; i < LevelScenes.Langs.Length; i++)
         {
-            SystemLanguage l = Langs[i];
+            SystemLanguage l = LevelScenes.Langs[i];
             Btn(b, "Button-" + l, names[i], mi, () => MultiLanguageManager.SetLanguage(l));
         }
     }
@@ -114,14 +114,14 @@ public static partial class MenuScene
     private static GameObject Toggle(Transform buttons, string name, string label, MenuInteract mi,
         UnityEngine.Events.UnityAction click)
     {
-        GameObject go = Node(name, buttons);
+        GameObject go = LevelScenes.Obj(name, buttons);
         go.tag = "Button";
         HoverCode h = go.AddComponent<HoverCode>();
         h.MI = mi;
         h.UE_Click.AddPersistentListener(click);
-        Label("Off", go.transform, "Off|Av|Pois|끔|关|Non");
-        Label("On", go.transform, "On|På|Päällä|켬|开|Oui");
-        Label("Label", go.transform, label);
+        LevelScenes.Txt("Off", go.transform, "Off|Av|Pois|끔|关|Non");
+        LevelScenes.Txt("On", go.transform, "On|På|Päällä|켬|开|Oui");
+        LevelScenes.Txt("Label", go.transform, label);
         return go;
     }
 
@@ -139,18 +139,18 @@ public static partial class MenuScene
             null, "Save", "Reset", "Left stilt", "Right stilt", "Crouch", "Use", "Bail", "Retry", "Gamepad",
             "Move stick", "Crouch (pad)", "Use (pad)", "Bail (pad)", "Retry (pad)"
         };
-        Label("Binding", b.GetChild(0), "");
+        LevelScenes.Txt("Binding", b.GetChild(0), "");
         for (int i = 1; i < slots.Length; i++)
         {
             int slot = i;
             if (i == 9)
             {
-                Label("Title-Gamepad", b, slots[i]);
+                LevelScenes.Txt("Title-Gamepad", b, slots[i]);
                 continue;
             }
             HoverCode h = Btn(b, "Button-" + slots[i].Replace(" ", "").Replace("(pad)", "Pad"), slots[i], mi,
                 i == 1 ? c.SaveBindings : i == 2 ? c.ResetBindings : () => c.SetKey(slot));
-            Label("Binding", h.transform, "");
+            LevelScenes.Txt("Binding", h.transform, "");
             if (i == 10)
             {
                 h.UE_Less.AddPersistentListener(c.SetStick);
@@ -167,7 +167,7 @@ public static partial class MenuScene
         MenuInteract mi = SubPanel("MPSetup", p.Main, out Transform b);
         p.MPSetup = mi.gameObject;
         MPSetup mp = p.MPSetup.AddComponent<MPSetup>();
-        mp.DescText = Label("DescText", p.MPSetup.transform, "");
+        mp.DescText = LevelScenes.Txt("DescText", p.MPSetup.transform, "");
         b.GetChild(0).GetComponent<HoverCode>().UE_Hover.AddPersistentListener(() => mp.SetDesc(0));
         Row(b, "Button-Players", "Players|Spelare|Pelaajat|플레이어|玩家|Joueurs", mi, () => mp.Players(0), () => mp.Players(1))
             .UE_Hover.AddPersistentListener(() => mp.SetDesc(1));
@@ -183,19 +183,19 @@ public static partial class MenuScene
         MPCharSetup cs = p.MPPlayers.AddComponent<MPCharSetup>();
         cs.FCC = FellaCam(p.MPPlayers, p);
         cs.GD = Dressing;
-        Label("Text_PlayerNo", p.MPPlayers.transform, "");
-        GameObject name = Node("Button-Name", pb);
+        LevelScenes.Txt("Text_PlayerNo", p.MPPlayers.transform, "");
+        GameObject name = LevelScenes.Obj("Button-Name", pb);
         name.tag = "Button";
         HoverCode nh = name.AddComponent<HoverCode>();
         nh.MI = pmi;
-        Node("InputField", name.transform).AddComponent<InputField>();
+        LevelScenes.Obj("InputField", name.transform).AddComponent<InputField>();
         nh.UE_Click.AddPersistentListener(() => cs.EnterName(2));
         nh.UE_HoverExit.AddPersistentListener(() => cs.EnterName(0));
         Btn(pb, "Button-Randomize", "Randomize|Slumpa|Arvo|무작위|随机|Aléatoire", pmi, cs.RandomizeClothes);
         // btn_Next and btn_Play are the two faces of one slot, so the slot count never changes.
         HoverCode next = Btn(pb, "Button-Next", null, pmi, cs.NextPlayer);
-        cs.btn_Next = Label("btn_Next", next.transform, "Next|Nästa|Seuraava|다음|下一个|Suivant").gameObject;
-        cs.btn_Play = Label("btn_Play", next.transform, "Play|Spela|Pelaa|플레이|开始|Jouer").gameObject;
+        cs.btn_Next = LevelScenes.Txt("btn_Next", next.transform, "Next|Nästa|Seuraava|다음|下一个|Suivant").gameObject;
+        cs.btn_Play = LevelScenes.Txt("btn_Play", next.transform, "Play|Spela|Pelaa|플레이|开始|Jouer").gameObject;
     }
 
     private static FellaCamCode FellaCam(GameObject panel, Panels p)
@@ -221,10 +221,10 @@ public static partial class MenuScene
         {
             Dressing[i].CC = cc;
         }
-        GameObject section = Node("Section-Desc", p.DressingRoom.transform);
-        GameObject desc = Node("Desc", section.transform);
-        Label("Text_DescTitle", desc.transform, "");
-        Label("Text_Desc", desc.transform, "");
+        GameObject section = LevelScenes.Obj("Section-Desc", p.DressingRoom.transform);
+        GameObject desc = LevelScenes.Obj("Desc", section.transform);
+        LevelScenes.Txt("Text_DescTitle", desc.transform, "");
+        LevelScenes.Txt("Text_Desc", desc.transform, "");
         b.GetChild(0).GetComponent<HoverCode>().UE_Hover.AddPersistentListener(cc.UpdateDesc);
         for (int i = 1; i < Dressing.Length; i++)
         {
@@ -232,10 +232,10 @@ public static partial class MenuScene
             h.UE_Less.AddPersistentListener(() => cc.ChangeItem(0));
             h.UE_More.AddPersistentListener(() => cc.ChangeItem(1));
             h.UE_Hover.AddPersistentListener(cc.UpdateDesc);
-            Label("Less", h.transform, "<");
-            Label("More", h.transform, ">");
-            Label("Count", h.transform, "");
-            UiNode("Bar", h.transform).AddComponent<Image>();
+            LevelScenes.Txt("Less", h.transform, "<");
+            LevelScenes.Txt("More", h.transform, ">");
+            LevelScenes.Txt("Count", h.transform, "");
+            LevelScenes.Rect("Bar", h.transform).gameObject.AddComponent<Image>();
         }
     }
 
@@ -249,7 +249,7 @@ public static partial class MenuScene
         cc.Slides = new GameObject[slides.Length];
         for (int i = 0; i < slides.Length; i++)
         {
-            cc.Slides[i] = Label("Slide" + (i + 1), p.Credits.transform, slides[i]).gameObject;
+            cc.Slides[i] = LevelScenes.Txt("Slide" + (i + 1), p.Credits.transform, slides[i]).gameObject;
             cc.Slides[i].SetActive(false);
         }
     }
