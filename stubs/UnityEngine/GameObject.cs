@@ -67,8 +67,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type type)
@@ -333,7 +331,6 @@ namespace UnityEngine
         public enum Axis { Horizontal, Vertical }
 
         public Vector2 sizeDelta;
-        public Vector2 anchoredPosition;
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {

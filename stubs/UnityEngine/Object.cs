@@ -111,7 +111,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

@@ -21,7 +21,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public bool isKinematic;
-        public bool useGravity = true;
         public float mass = 1f;
         public float drag;
         public float angularDrag = 0.05f;
@@ -85,14 +84,10 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 center;
-        public Vector3 size = Vector3.one;
     }
 
     public class CapsuleCollider : Collider
     {
-        public Vector3 center;
-        public float radius = 0.5f;
-        public float height = 2f;
     }
 
     public class MeshCollider : Collider
@@ -155,7 +150,6 @@ namespace UnityEngine
     {
         public float targetVelocity;
         public float force;
-        public bool freeSpin;
     }
 
     public class Joint : Component

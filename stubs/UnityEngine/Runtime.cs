@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public static float timeScale = 1f;
         public static float deltaTime { get { return Engine.FrameStep * timeScale; } }
-        public static float unscaledDeltaTime { get { return Engine.FrameStep; } }
         public static float time { get { return (float)s_Time; } }
 
         internal static void Advance(float step) { s_Time += step * timeScale; }
@@ -32,12 +31,9 @@ namespace UnityEngine
         English = 10,
         Finnish = 12,
         French = 14,
-        German = 15,
         Korean = 23,
         Swedish = 35,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42
+        ChineseSimplified = 40
     }
 
     public static class Application
