@@ -47,9 +47,11 @@ public static partial class MenuScene
         GameObject video = LevelScenes.Obj("VideoImage", p.LevelSelect.transform);
         video.AddComponent<VideoPlayer>();
         video.AddComponent<StreamVideo>();
-        HoverCode level = Btn(b, "Button-Level", "", mi, ls.LoadLevel);
+        // The level row only steps (pad A is also More); the row below it loads the level shown.
+        HoverCode level = Btn(b, "Button-Level", "", mi, null);
         level.UE_Less.AddPersistentListener(() => ls.Level(0));
         level.UE_More.AddPersistentListener(() => ls.Level(1));
+        Btn(b, "Button-Play", "Play|Spela|Pelaa|플레이|开始|Jouer", mi, ls.LoadLevel);
         Btn(b, "Button-Leaderboards", "Leaderboard|Topplista|Tulostaulukko|리더보드|排行榜|Classement", mi,
             ls.ShowLeaderboards);
 
@@ -78,7 +80,9 @@ public static partial class MenuScene
     {
         MenuInteract mi = SubPanel("Options", p.Main, out Transform b);
         p.Options = mi.gameObject;
-        Options o = p.Options.AddComponent<Options>();
+        // On Code, which is on from the first frame, so its Start applies the saved options when
+        // the menu loads; its fields and the buttons' events point at this panel.
+        Options o = p.Main.transform.parent.gameObject.AddComponent<Options>();
         o.mixerMaster = mixer;
         o.ppp = ppp;
         o.btnLeaderboards = Toggle(b, "btnLeaderboards", "Leaderboards|Topplistor|Tulostaulukot|리더보드|排行榜|Classements", mi,

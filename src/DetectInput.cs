@@ -17,9 +17,14 @@ public class DetectInput : MonoBehaviour
     {
         Globals.device = InputManager.ActiveDevice;
 
-        // A key, a mouse button or moving the mouse means keyboard/mouse. Otherwise any gamepad
-        // control away from rest means gamepad. With no input at all the last choice stays.
-        if (Input.anyKeyDown || Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1)
+        // A pad button press means gamepad (anyKeyDown counts pad buttons too). Else a key, a mouse
+        // button or moving the mouse means keyboard/mouse, and otherwise any gamepad control away
+        // from rest means gamepad. With no input at all the last choice stays.
+        if (Globals.device.AnyButtonWasPressed)
+        {
+            Globals.IsGamepad = true;
+        }
+        else if (Input.anyKeyDown || Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1)
             || Input.GetAxis("Mouse X") != 0 || Input.GetAxis("Mouse Y") != 0)
         {
             Globals.IsGamepad = false;

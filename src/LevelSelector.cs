@@ -144,6 +144,7 @@ public class LevelSelector : MonoBehaviour
     {
         // The mode is set before the scene change is requested.
         Globals.CurrentMode = Mode.SP; //Set Singleplayer mode
+        Globals.Player = 0;
         GetComponent<MenuInteract>().ChangeScene(CurrentLevel);
     }
 

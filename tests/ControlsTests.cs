@@ -48,6 +48,25 @@ public class ControlsTests
         }
     }
 
+    // A pad button is a key to the rebind prompt, which closes on it; the pad press counts as
+    // gamepad and a key as keyboard.
+    [Fact]
+    public void APadButtonRebindsAPadSlotAndClosesThePrompt()
+    {
+        using (Harness h = new Harness(setup: OptionsTests.AtMenu))
+        {
+            OptionsTests.Open(h, 7);
+            h.Run("tap UpArrow", "frames 2", "tap Return", "frames 2");
+            Assert.Equal("_", Binding(h.Run("show"), "RetryPad"));
+            h.Run("pad LeftBumper", "frames 1", "pad LeftBumper 0", "frames 10");
+            Assert.Equal("LeftBumper", Binding(h.Run("show"), "RetryPad"));
+            Assert.True(Globals.IsGamepad);
+            h.Run("tap K", "frames 2");
+            Assert.False(Globals.IsGamepad);
+            Assert.Equal("LeftBumper", Binding(h.Run("show"), "RetryPad"));
+        }
+    }
+
     [Fact]
     public void EachSlotRebindsItsOwnActionAndBinding()
     {

@@ -44,9 +44,28 @@ public class LevelSelectTests
             Assert.Equal("Lvl02", Clip());
 
             Globals.CurrentMode = Mode.MP;
-            h.Run("tap RightArrow", "frames 2", "tap Return", "frames 150");
+            Globals.Player = 2;
+            h.Run("tap RightArrow", "frames 2", "tap DownArrow", "frames 2", "tap Return", "frames 150");
             Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
             Assert.Equal(Mode.SP, Globals.CurrentMode);
+            Assert.Equal(0, Globals.Player);
+        }
+    }
+
+    // The pad's A is also More: on the level row it only steps, on the row below it loads the
+    // level shown.
+    [Fact]
+    public void PadAStepsOnTheLevelRowAndLoadsTheLevelShownFromThePlayRow()
+    {
+        using (Harness h = AtLevelSelect())
+        {
+            string s = h.Run("pad Action1", "frames 1", "pad Action1 0", "frames 2", "show");
+            Assert.Contains("Text_LevelInfo: 2/3", s);
+            Assert.DoesNotContain("changing scene", s);
+
+            s = h.Run("tap DownArrow", "frames 2", "pad Action1", "frames 1", "pad Action1 0", "frames 150");
+            Assert.Contains("changing scene to 2", s);
+            Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         }
     }
 
@@ -108,7 +127,8 @@ public class LevelSelectTests
             SteamLeaderboards.UploadScore(" The Pier", SteamUser.GetSteamID(), "LocalPlayer", 11500);
             SteamLeaderboards.UploadScore(" The Meadow", new CSteamID(99), "Other", 1);
 
-            string s = h.Run("tap LeftArrow", "frames 2", "tap DownArrow", "frames 2", "tap Return", "frames 2", "show");
+            string s = h.Run("tap LeftArrow", "frames 2", "tap DownArrow", "frames 2", "tap DownArrow", "frames 2",
+                "tap Return", "frames 2", "show");
             Assert.Contains("LeaderboardsCanvas/SteamLeaderboard: 1. P1 1000 | 2. P2 2000", s);
             Assert.Contains("10. P10 10000", s);
             Assert.DoesNotContain("LocalPlayer", s);

@@ -96,6 +96,25 @@ public class OptionsTests
         }
     }
 
+    // Options starts with the menu, not when its panel opens: a saved Music Off is applied, and
+    // every key is written with its default, so the levels find Options_Leaderboards and _Volume.
+    [Fact]
+    public void SavedOptionsAreAppliedAndWrittenWhenTheMenuLoads()
+    {
+        using (Harness h = new Harness(setup: () =>
+        {
+            AtMenu();
+            PlayerPrefs.SetInt("Options_Music", 0);
+        }))
+        {
+            h.Run("frames 2");
+            Prefabs.Mixer.GetFloat("MusicVol", out float music);
+            Assert.Equal(-80f, music);
+            Assert.Equal(1, PlayerPrefs.GetInt("Options_Leaderboards"));
+            Assert.Equal(7, PlayerPrefs.GetInt("Options_Volume"));
+        }
+    }
+
     [Theory]
     [InlineData(5, "LeftArrow", "0", "Options_Volume", 0)]
     [InlineData(5, "RightArrow", "10", "Options_Volume", 10)]

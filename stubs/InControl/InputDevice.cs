@@ -66,14 +66,16 @@ namespace InControl
         public bool CommandWasPressed => Command.WasPressed;
 
         // Some button (not a stick or trigger) is held: DPad, bumpers, stick buttons, actions, Command.
-        public bool AnyButton
+        public bool AnyButton => Buttons(c => c.IsPressed);
+
+        // Some button went down this frame.
+        public bool AnyButtonWasPressed => Buttons(c => c.WasPressed);
+
+        private bool Buttons(Func<InputControl, bool> test)
         {
-            get
-            {
-                for (T t = T.DPadUp; t <= T.Command; t++)
-                    if (t != T.LeftTrigger && t != T.RightTrigger && GetControl(t).IsPressed) return true;
-                return false;
-            }
+            for (T t = T.DPadUp; t <= T.Command; t++)
+                if (t != T.LeftTrigger && t != T.RightTrigger && test(GetControl(t))) return true;
+            return false;
         }
 
         // The pad is in use this frame: some control is not at rest.

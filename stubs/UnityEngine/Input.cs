@@ -1,6 +1,7 @@
 // Stand-in for Unity's keyboard and mouse input: the host (player or test) says which keys are held
 // and how the mouse moved, and each frame latches that state so GetKey, GetKeyDown, GetKeyUp,
 // anyKey, anyKeyDown, GetAxis("Mouse X"/"Mouse Y") and GetMouseButtonDown read it as Unity's do.
+// As in Unity, anyKey and anyKeyDown also count the pad's buttons (Unity's joystick buttons).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -64,13 +65,17 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) { return !s_Held.Contains(key) && s_Previous.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 
-        /// <summary>Keys and mouse buttons alike, as in Unity.</summary>
-        public static bool anyKey { get { return s_Held.Count > 0; } }
+        /// <summary>Keys, mouse buttons and pad buttons alike, as in Unity.</summary>
+        public static bool anyKey { get { return s_Held.Count > 0 || InControl.InputManager.ActiveDevice.AnyButton; } }
 
         public static bool anyKeyDown
         {
             get
             {
+                if (InControl.InputManager.ActiveDevice.AnyButtonWasPressed)
+                {
+                    return true;
+                }
                 foreach (KeyCode k in s_Held)
                 {
                     if (!s_Previous.Contains(k))
