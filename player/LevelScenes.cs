@@ -63,6 +63,14 @@ public static partial class LevelScenes
         "Ending|Slutet|Loppu|엔딩|结局|Fin"
     };
 
+    private const string NextLevelText = "Next level (Return)|Nästa nivå (Retur)|Seuraava kenttä (Enter)|다음 레벨 (Enter)"
+        + "|下一关（回车键）|Niveau suivant (Entrée)";
+    private const string MainMenuText = "Main menu|Huvudmeny|Päävalikko|메인 메뉴|主菜单|Menu principal";
+    internal const string SortTopText = "Top scores (L: around you)|Bästa resultat (L: runt dig)|Parhaat tulokset (L: omat lähellä)"
+        + "|최고 점수 (L: 내 주변)|最高分（L：我的附近）|Meilleurs scores (L : autour de vous)";
+    internal const string SortAroundText = "Around you (L: top scores)|Runt dig (L: bästa resultat)"
+        + "|Omat lähellä (L: parhaat tulokset)|내 주변 (L: 최고 점수)|我的附近（L：最高分）|Autour de vous (L : meilleurs scores)";
+
     // Clothing items a campaign win unlocks (CurrentLevel.Unlocks), and an Iron win (UnlocksIF).
     private static readonly Dictionary<int, int[]> Unlocks = new Dictionary<int, int[]>
     {
@@ -147,6 +155,7 @@ public static partial class LevelScenes
         }
         PauseMenu(ui, cl);
         LevelMechanics.Add(buildIndex);
+        FadeIn();
 
         // Level 1 has no intro: it starts itself.
         if (buildIndex == 1)
@@ -181,18 +190,24 @@ public static partial class LevelScenes
             Txt("Text_AttemptsTitle", box, "ATTEMPTS|FÖRSÖK|YRITYKSET|시도|尝试|TENTATIVES"), Txt("Text_Attempts", box)
         };
 
-        Hint("btn_Start", hud, "Start (Space)");
-        Hint("btn_Retry", hud, "Retry (R / Return)");
-        Hint("btn_Next", hud, "Next level (Return)");
-        GameObject skip = Hint("btn_Skip", hud, "Hold N to skip the level");
+        // Each hint names only keys that work wherever it shows: R retries after a loss, on the
+        // win screen and on the Iron fail screen alike.
+        Hint("btn_Start", hud, "Start (Space)|Starta (Mellanslag)|Aloita (Välilyönti)|시작 (스페이스)|开始（空格键）|Commencer (Espace)");
+        Hint("btn_Retry", hud, "Retry (R)|Försök igen (R)|Yritä uudelleen (R)|다시 시도 (R)|重试（R）|Réessayer (R)");
+        Hint("btn_Next", hud, NextLevelText);
+        GameObject skip = Hint("btn_Skip", hud, "Hold N to skip the level|Håll N för att skippa nivån"
+            + "|Pidä N pohjassa ohittaaksesi kentän|N 키를 길게 눌러 레벨 건너뛰기|按住N键跳过关卡|Maintenir N pour passer le niveau");
         Rect("HoldBar", skip.transform);
         Txt("Text_Levelskips", skip.transform);
-        Txt("Text_AlreadySkipped", skip.transform, "Level already skipped");
-        Txt("Text_AlreadyCompleted", skip.transform, "Level already completed");
-        Hint("btn_SkipNotice", hud, "No level skips left (3/3)");
+        Txt("Text_AlreadySkipped", skip.transform, "Level already skipped|Nivån redan skippad|Kenttä jo ohitettu|이미 건너뛴 레벨"
+            + "|关卡已跳过|Niveau déjà ignoré");
+        Txt("Text_AlreadyCompleted", skip.transform, "Level already completed|Nivån redan klarad|Kenttä jo läpäisty"
+            + "|이미 완료한 레벨|关卡已完成|Niveau déjà terminé");
+        Hint("btn_SkipNotice", hud, "No level skips left (3/3)|Inga nivåskippar kvar (3/3)|Kentän ohituksia ei jäljellä (3/3)"
+            + "|남은 레벨 스킵 없음 (3/3)|没有剩余的关卡跳过次数（3/3）|Plus de niveaux à ignorer (3/3)");
         GameObject boards = Rect("btn_Leaderboards", hud).gameObject;
-        Txt("Text_SortTop", boards.transform, "Top scores (L: around you)");
-        Txt("Text_SortAround", boards.transform, "Around you (L: top scores)");
+        Txt("Text_SortTop", boards.transform, SortTopText);
+        Txt("Text_SortAround", boards.transform, SortAroundText);
         Rect("SteamLeaderboard", hud).gameObject.AddComponent<Text>().gameObject.AddComponent<SteamLeaderboardsUI>();
         foreach (string a in new[] { "Audio_GameOver", "Audio_Item_Wear", "Audio_Item_Ok", "IF_Audio_fail", "IF_Audio_continue", "IF_Audio_win" })
         {
@@ -200,8 +215,12 @@ public static partial class LevelScenes
         }
 
         Transform iron = Rect("IronFella", hud);
-        Txt("Text_IF_Path", iron, "IRON FELLA: ON TO THE NEXT LEVEL (Return)");
-        Txt("Text_IF_Fail", iron, "IRON FELLA: FAILED (R: new run, Return: menu)");
+        Txt("Text_IF_Path", iron, "IRON FELLA: ON TO THE NEXT LEVEL (Return)|IRON FELLA: VIDARE TILL NÄSTA NIVÅ (Retur)"
+            + "|IRON FELLA: SEURAAVAAN KENTTÄÄN (Enter)|아이언 펠라: 다음 레벨로 (Enter)|铁人模式：前往下一关（回车键）"
+            + "|IRON FELLA : AU NIVEAU SUIVANT (Entrée)");
+        Txt("Text_IF_Fail", iron, "IRON FELLA: FAILED (R: new run, Return: menu)|IRON FELLA: MISSLYCKADES (R: ny runda, Retur: meny)"
+            + "|IRON FELLA: EPÄONNISTUI (R: uusi yritys, Enter: valikko)|아이언 펠라: 실패 (R: 새 도전, Enter: 메뉴)"
+            + "|铁人模式：失败（R：重新开始，回车键：菜单）|IRON FELLA : ÉCHEC (R : nouvelle partie, Entrée : menu)");
         Rect("Progress", iron);
         Txt("Text_IF_Time", iron);
         Txt("Text_IF_Stats", iron);
@@ -215,17 +234,21 @@ public static partial class LevelScenes
         Txt("Text_MP_StatsHeader", mp, "RESULTS|RESULTAT|TULOKSET|결과|结果|RÉSULTATS");
         Txt("Text_MP_Name", mp);
         Txt("Text_MP_Stats", mp);
-        Hint("btn_MPNextLevel", mp, "Next level (Return)");
-        Hint("btn_MPNextAttempt", hud, "Next attempt (Return)");
-        Hint("btn_MPNextPlayer", hud, "Next player (N / Return)");
-        GameObject ret = Hint("btn_MPReturn", hud, "Hold Return for the menu");
+        // The next player comes with N after a fall and with Return after a finish, and the menu
+        // with a held Return after the match or a tap on the Iron fail screen: no key is named.
+        Hint("btn_MPNextLevel", mp, NextLevelText);
+        Hint("btn_MPNextAttempt", hud, "Next attempt (Return)|Nästa försök (Retur)|Seuraava yritys (Enter)|다음 시도 (Enter)"
+            + "|下一次尝试（回车键）|Tentative suivante (Entrée)");
+        Hint("btn_MPNextPlayer", hud, "Next player|Nästa spelare|Seuraava pelaaja|다음 플레이어|下一位玩家|Joueur suivant");
+        GameObject ret = Hint("btn_MPReturn", hud, MainMenuText);
         Rect("HoldBar", ret.transform);
 
         GameObject item = Rect("NewItem", hud, false).gameObject;
         Txt("Text_NewItem", item.transform, "NEW ITEM!|NYTT FÖREMÅL!|UUSI ESINE!|새 아이템!|新物品！|NOUVEL OBJET !");
         Rect("Img_NewItem", item.transform).gameObject.AddComponent<Image>();
         ui.NewItemText = new[] { Txt("Text_NewItemName", item.transform), Txt("Text_NewItemInfo", item.transform) };
-        Txt("Text_NewItemKeys", item.transform, "N: wear it   Return: close");
+        Txt("Text_NewItemKeys", item.transform, "N: wear it   Return: close|N: ta på   Retur: stäng|N: pue päälle   Enter: sulje"
+            + "|N: 착용   Enter: 닫기|N：穿上   回车键：关闭|N : porter   Entrée : fermer");
         ui.NewItem = item;
 
         // Prefab for a multiplayer player's distance marker: child 0/2 its name.
@@ -302,12 +325,17 @@ public static partial class LevelScenes
         Txt("Text_Options", options.transform, "OPTIONS|INSTÄLLNINGAR|ASETUKSET|옵션|选项|OPTIONS");
 
         mi.UE_Back.AddPersistentListener(() => cl.PauseGame(0));
-        Btn(buttons.transform, "btn_Resume", mi, () => cl.PauseGame(0));
-        Btn(buttons.transform, "btn_PhotoMode", mi, () => cl.PhotoMode(1));
-        Btn(buttons.transform, "btn_Options", mi, () => ui.PauseOptions(true), () => mi.enabled = false,
-            () => buttons.SetActive(false), () => options.SetActive(true));
-        Btn(buttons.transform, "btn_MainMenu", mi, () => cl.PauseGame(0), () => cl.ChangeScene(0));
-        Btn(buttons.transform, "btn_QuitGame", mi, cl.QuitFromPauseMenu);
+        Txt("Text", Btn(buttons.transform, "btn_Resume", mi, () => cl.PauseGame(0)).transform,
+            "Resume|Fortsätt|Jatka|계속하기|继续|Reprendre");
+        Txt("Text", Btn(buttons.transform, "btn_PhotoMode", mi, () => cl.PhotoMode(1)).transform,
+            "Photo mode|Fotoläge|Valokuvatila|사진 모드|拍照模式|Mode photo");
+        Txt("Text", Btn(buttons.transform, "btn_Options", mi, () => ui.PauseOptions(true), () => mi.enabled = false,
+            () => buttons.SetActive(false), () => options.SetActive(true)).transform,
+            "Options|Inställningar|Asetukset|옵션|选项|Options");
+        Txt("Text", Btn(buttons.transform, "btn_MainMenu", mi, () => cl.PauseGame(0), () => cl.ChangeScene(0)).transform,
+            MainMenuText);
+        Txt("Text", Btn(buttons.transform, "btn_QuitGame", mi, cl.QuitFromPauseMenu).transform,
+            "Quit game|Avsluta spelet|Lopeta peli|게임 종료|退出游戏|Quitter le jeu");
 
         UnityAction[] close =
         {

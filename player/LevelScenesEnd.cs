@@ -7,15 +7,18 @@ using LapinerTools.Steam.UI;
 public static partial class LevelScenes
 {
     /// <summary>
-    /// LevelStuff holds the code. The skipped-levels list (its LevelskipText) starts off; the code
-    /// turns it on before finding the three list lines in it, and off again when nothing was skipped.
+    /// LevelStuff holds the save, Anim the code. The skipped-levels list (its LevelskipText)
+    /// starts off; the code turns it on before finding the three list lines in it, and off again
+    /// when nothing was skipped.
     /// </summary>
     public static void BuildFinalCutscene()
     {
         GameObject stuff = Obj("LevelStuff", null);
-        LvlFinalCutsceneCode code = stuff.AddComponent<LvlFinalCutsceneCode>();
         stuff.AddComponent<SaveCode>();
         stuff.AddComponent<DetectInput>();
+        // On the animated object, as its clip's end calls NextLevel.
+        LvlFinalCutsceneCode code = Anim("Anim", null, Clip("FinalCutscene", 10f, "NextLevel")).gameObject
+            .AddComponent<LvlFinalCutsceneCode>();
 
         Transform canvas = Rect("Canvas", null);
         canvas.gameObject.AddComponent<Canvas>();
@@ -28,7 +31,7 @@ public static partial class LevelScenes
             Txt("Text_Levellist" + i, list.transform);
         }
         Txt("LevelSkipText", canvas);
-        Anim("Anim", null, Clip("FinalCutscene", 10f));
+        FadeIn();
 
         code.LevelskipText = list;
         code.Text_Levellist = new Text[3];
@@ -37,7 +40,7 @@ public static partial class LevelScenes
     }
 
     /// <summary>
-    /// LevelStuff holds the code and the save. Clip 0 is the campaign ending, clip 1 the Iron
+    /// LevelStuff holds the save, Anim the code. Clip 0 is the campaign ending, clip 1 the Iron
     /// one. IFUI 0 and 1 show over the Iron clip; CanvasIF with IFUI 2, the final time and the
     /// leaderboard opens on the first input after it.
     /// </summary>
@@ -45,10 +48,14 @@ public static partial class LevelScenes
     {
         GameObject stuff = Obj("LevelStuff", null);
         stuff.AddComponent<SaveCode>();
-        LvlEnding end = stuff.AddComponent<LvlEnding>();
         stuff.AddComponent<DetectInput>();
-        end.AnimClip = new[] { Clip("Ending", 20f), Clip("EndingIronFella", 20f) };
-        end.anim = Anim("Anim", null, end.AnimClip);
+        // On the animated object, as the campaign clip's end calls ChangeScene (with 0, the menu).
+        AnimationClip[] clips = { Clip("Ending", 20f, "ChangeScene"), Clip("EndingIronFella", 20f) };
+        Animation anim = Anim("Anim", null, clips);
+        LvlEnding end = anim.gameObject.AddComponent<LvlEnding>();
+        end.AnimClip = clips;
+        end.anim = anim;
+        FadeIn();
 
         Transform canvas = Rect("Canvas", null);
         canvas.gameObject.AddComponent<Canvas>();
@@ -62,8 +69,8 @@ public static partial class LevelScenes
         end.CanvasIF = iron.gameObject;
         Txt("IF_time", iron);
         GameObject boards = Rect("btn_Leaderboards", iron).gameObject;
-        Txt("Text_SortTop", boards.transform, "Top scores (L: around you)");
-        Txt("Text_SortAround", boards.transform, "Around you (L: top scores)");
+        Txt("Text_SortTop", boards.transform, SortTopText);
+        Txt("Text_SortAround", boards.transform, SortAroundText);
         end.btns = new[] { boards };
         end.SLUI = Rect("SteamLeaderboard", iron).gameObject.AddComponent<Text>().gameObject.AddComponent<SteamLeaderboardsUI>();
 

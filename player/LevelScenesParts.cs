@@ -102,6 +102,15 @@ public static partial class LevelScenes
         return anim;
     }
 
+    /// <summary>
+    /// The fade-in of a scene reached by a fade to black: ScreenFader ramps the volume back up to
+    /// the saved one, and its clip's end destroys it.
+    /// </summary>
+    internal static void FadeIn()
+    {
+        Object.Instantiate(Resources.Load("FadeFromBlack", typeof(GameObject))).name = "FadeFromBlack";
+    }
+
     internal static T Trigger<T>(string name, string tag, Vector3 position) where T : Collider
     {
         T c = Add<T>(name, null);

@@ -236,6 +236,29 @@ public class IronTests
         }
     }
 
+    // With no input, the cutscene's clip (10 s) and the campaign ending's (20 s) end their scenes;
+    // the Iron ending waits for a key.
+    [Fact]
+    public void TheFinalCutsceneAndTheCampaignEndingEndWithTheirClipsTheIronEndingWaits()
+    {
+        using (Harness h = new Harness(41, setup: Save(40)))
+        {
+            h.Run("frames 490");
+            Assert.Equal(41, Scene);
+            h.Run("frames 70");
+            Assert.Equal(42, Scene);
+            h.Run("frames 990");
+            Assert.Equal(42, Scene);
+            h.Run("frames 70");
+            Assert.Equal(0, Scene);
+        }
+        using (Harness h = new Harness(42, setup: () => Globals.CurrentMode = Mode.Iron))
+        {
+            h.Run("frames 1100");
+            Assert.Equal(42, Scene);
+        }
+    }
+
     // The campaign ending unlocks its item and shows the prompt while a key is held; the skip
     // counts the hold net of releases: 0.8 s held, 0.3 s off, 0.4 s held is 0.9 s (stays), with
     // 0.6 s held instead 1.1 s (goes).

@@ -106,6 +106,30 @@ public class MenuTests
         }
     }
 
+    // Each fade to black takes the volume down; the next scene's fade-in brings back the saved one.
+    [Fact]
+    public void TheVolumeComesBackInLevelOneAndInTheLevelReachedByNext()
+    {
+        using (Harness h = new Harness(setup: () =>
+        {
+            AtMenu();
+            PlayerPrefs.SetInt("Options_Volume", 5);
+        }))
+        {
+            float saved = Mathf.Log10(0.5f) * 20f;
+            h.Run("frames 2", "tap DownArrow", "frames 2", "tap Return", "frames 3", "tap DownArrow", "frames 2",
+                "tap Return", "frames 52");
+            Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+            Assert.True(OptionsTests.MasterVol() < -79f);
+            h.Run("frames 100", "touch Guy-Torso FinishLine", "frames 150");
+            Assert.Equal(saved, OptionsTests.MasterVol(), 3);
+
+            h.Run("tap Return", "frames 150");
+            Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal(saved, OptionsTests.MasterVol(), 3);
+        }
+    }
+
     [Fact]
     public void ContinueLoadsTheSavedLevel()
     {

@@ -39,7 +39,7 @@ public class OptionsTests
         h.Run("frames 60", "tap Space", "frames 30");
     }
 
-    private static float MasterVol()
+    internal static float MasterVol()
     {
         Prefabs.Mixer.GetFloat("MasterVol", out float v);
         return v;
