@@ -18,12 +18,24 @@ public static class Commands
     // Keys held by tap, released after the next frame.
     private static readonly List<KeyCode> tapped = new List<KeyCode>();
 
+    // Contacts begun by touch (Trigger) or hit and not yet ended by leave.
+    private class Contact
+    {
+        public GameObject A, B;
+        public bool Trigger;
+    }
+
+    private static readonly List<Contact> contacts = new List<Contact>();
+
     /// <summary>
-    /// Forgets tapped keys; Game.Boot calls it.
+    /// Forgets tapped keys and contacts, and has the engine's physics steps go on with the
+    /// contacts; Game.Boot calls it.
     /// </summary>
     public static void Reset()
     {
         tapped.Clear();
+        contacts.Clear();
+        Engine.PhysicsStep = Stay;
     }
 
     /// <summary>
@@ -87,15 +99,15 @@ public static class Commands
                 break;
             case "touch":
                 Need(w, 3);
-                Touch(Obj(w[1]), Obj(w[2]));
+                Begin(Obj(w[1]), Obj(w[2]), true);
                 break;
             case "hit":
                 Need(w, 3);
-                Hit(Obj(w[1]), Obj(w[2]), "OnCollisionEnter");
+                Begin(Obj(w[1]), Obj(w[2]), false);
                 break;
             case "leave":
                 Need(w, 3);
-                Hit(Obj(w[1]), Obj(w[2]), "OnCollisionExit");
+                Leave(Obj(w[1]), Obj(w[2]));
                 break;
             case "point":
                 Need(w, 2);
@@ -127,26 +139,54 @@ public static class Commands
     }
 
     /// <summary>
-    /// A's collider enters B's trigger: B hears of A's collider and A of B's.
+    /// A's collider enters B's trigger (touch) or A and B collide (hit): the enter message, then
+    /// the stay message on each physics step until leave.
     /// </summary>
-    private static void Touch(GameObject a, GameObject b)
+    private static void Begin(GameObject a, GameObject b, bool trigger)
     {
-        Collider ca = ColliderOf(a);
-        Collider cb = ColliderOf(b);
-        Deliver(cb, "OnTriggerEnter", ca);
-        Deliver(ca, "OnTriggerEnter", cb);
+        Send(a, b, trigger, "Enter");
+        contacts.Add(new Contact { A = a, B = b, Trigger = trigger });
     }
 
     /// <summary>
-    /// Collision enter or exit both ways; each side's Collision names the other, with the contact
-    /// at the other's position.
+    /// Ends the contact between A and B with its exit message; with none begun, a collision's.
     /// </summary>
-    private static void Hit(GameObject a, GameObject b, string message)
+    private static void Leave(GameObject a, GameObject b)
+    {
+        Contact c = contacts.Find(x => (x.A == a && x.B == b) || (x.A == b && x.B == a));
+        contacts.Remove(c);
+        Send(a, b, c != null && c.Trigger, "Exit");
+    }
+
+    /// <summary>
+    /// Engine.PhysicsStep: the stay message for each contact whose objects both exist and are
+    /// active; the others are over.
+    /// </summary>
+    private static void Stay()
+    {
+        contacts.RemoveAll(c => c.A == null || c.B == null || !c.A.activeInHierarchy || !c.B.activeInHierarchy);
+        foreach (Contact c in contacts.ToArray())
+        {
+            Send(c.A, c.B, c.Trigger, "Stay");
+        }
+    }
+
+    /// <summary>
+    /// One contact message both ways, unless either collider is off or the pair is ignored,
+    /// checked once before both sides hear it. A trigger message names the other collider, a
+    /// collision the other with the contact at its position.
+    /// </summary>
+    private static void Send(GameObject a, GameObject b, bool trigger, string phase)
     {
         Collider ca = ColliderOf(a);
         Collider cb = ColliderOf(b);
-        Deliver(cb, message, new Collision(ca, a.transform.position));
-        Deliver(ca, message, new Collision(cb, b.transform.position));
+        if (!ca.enabled || !cb.enabled || Physics.GetIgnoreCollision(ca, cb))
+        {
+            return;
+        }
+        string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
+        Deliver(cb, message, trigger ? ca : new Collision(ca, a.transform.position));
+        Deliver(ca, message, trigger ? cb : new Collision(cb, b.transform.position));
     }
 
     /// <summary>
@@ -154,11 +194,6 @@ public static class Commands
     /// </summary>
     private static void Deliver(Collider to, string message, object arg)
     {
-        Collider from = arg is Collision c ? c.collider : (Collider)arg;
-        if (!to.enabled || !from.enabled || Physics.GetIgnoreCollision(to, from))
-        {
-            return;
-        }
         GameObject target = to.gameObject;
         Rigidbody rb = to.attachedRigidbody;
         target.SendMessage(message, arg);

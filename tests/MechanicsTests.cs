@@ -204,4 +204,37 @@ public class MechanicsTests
             Assert.Null(GameObject.Find("Car"));
         }
     }
+
+    // A touch lasts: inside the car's trigger the body spins faster on each physics step, until
+    // leave ends it.
+    [Fact]
+    public void InsideACarTheBodySpinsOnEachStepUntilLeave()
+    {
+        using (Harness h = Play(25))
+        {
+            Rigidbody body = Harness.Get<Rigidbody>("Fella(Clone)");
+            h.Run("touch " + Torso + " Car", "frames 5");
+            float five = body.angularVelocity.magnitude;
+            h.Run("frames 5");
+            float ten = body.angularVelocity.magnitude;
+            Assert.True(five > 0 && ten > five, five + " then " + ten);
+            h.Run("leave " + Torso + " Car", "frames 5");
+            Assert.Equal(ten, body.angularVelocity.magnitude);
+        }
+    }
+
+    // Both sides hear a contact that began before either ignores it: the camera collider ignores
+    // the player's parts from their first contact, which the Fella still feels, in either order.
+    [Theory]
+    [InlineData(Torso, "CamCollider")]
+    [InlineData("CamCollider", Torso)]
+    public void AHitIsHeardByBothSidesInEitherOrder(string a, string b)
+    {
+        using (Harness h = Play(28))
+        {
+            h.Run("hit " + a + " " + b, "frames 2");
+            Assert.Contains("CamCollider ignores coll with Guy-Torso", h.Log);
+            Assert.Equal(State.Lost, Globals.CurrentState);
+        }
+    }
 }

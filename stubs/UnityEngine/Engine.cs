@@ -28,6 +28,9 @@ namespace UnityEngine
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> s_Messages = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
+        /// <summary>Host: runs on each physics step, after FixedUpdate (the player's lasting contacts).</summary>
+        public static Action PhysicsStep;
+
         public static bool QuitRequested { get; internal set; }
         public static int frameCount { get; private set; }
 
@@ -118,6 +121,7 @@ namespace UnityEngine
             if (Time.timeScale > 0)
             {
                 Phase("FixedUpdate");
+                PhysicsStep?.Invoke();
             }
             Phase("Update");
             RunCoroutines();
