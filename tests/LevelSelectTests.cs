@@ -115,6 +115,27 @@ public class LevelSelectTests
         }
     }
 
+    // The Steam account keeps what a run set: in the next run the start achievement is already
+    // achieved, and level select's board for level 2 holds the won time.
+    [Fact]
+    public void ABoardScoreAndAnAchievementAreThereInTheNextRun()
+    {
+        using (Harness h = new Harness(2, setup: () => PlayerPrefs.SetInt("Options_Leaderboards", 1)))
+        {
+            h.Run("frames 5", "tap Space", "frames 130", "touch Guy-Torso FinishLine", "frames 5");
+            Assert.Contains("achievement ach_started achieved already: False", h.Log);
+            h.Restart(2);
+            h.Run("frames 5");
+            Assert.Contains("achievement ach_started achieved already: True", h.Log);
+
+            h.Restart(setup: () => Globals.GameRunning = true);
+            string s = h.Run("frames 2", "point Code/Menu/Buttons/Button-LevelSelect", "frames 1", "tap Return", "frames 2",
+                "tap DownArrow", "frames 2", "tap RightArrow", "frames 2", "tap DownArrow", "frames 2", "tap DownArrow",
+                "frames 2", "tap Return", "frames 2", "show");
+            Assert.Matches(@"LeaderboardsCanvas/SteamLeaderboard: 1\. LocalPlayer \d+", s);
+        }
+    }
+
     [Fact]
     public void LeaderboardShowsTheLevelsBoardAndTheSortTogglesTopAndAroundMe()
     {

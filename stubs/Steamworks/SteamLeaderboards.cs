@@ -1,5 +1,6 @@
-// Stand-in for Steam's online leaderboards: an in-memory store keeping each user's best (lowest)
-// score per board. Not a Steamworks type; the leaderboard UI stand-in and the host use it.
+// Stand-in for Steam's online leaderboards: a store keeping each user's best (lowest) score per
+// board, kept between starts by SteamAccount. Not a Steamworks type; the leaderboard UI stand-in
+// and the host use it.
 using System.Collections.Generic;
 
 namespace Steamworks
@@ -19,6 +20,14 @@ namespace Steamworks
         // Keeps score when it beats (is lower than) the user's kept one; true when kept.
         public static bool UploadScore(string board, CSteamID user, string name, int score)
         {
+            SteamAccount.Load();
+            if (!Keep(board, user, name, score)) return false;
+            SteamAccount.Save();
+            return true;
+        }
+
+        internal static bool Keep(string board, CSteamID user, string name, int score)
+        {
             List<LeaderboardEntry> list;
             if (!boards.TryGetValue(board, out list)) boards[board] = list = new List<LeaderboardEntry>();
             LeaderboardEntry e = list.Find(x => x.User.m_SteamID == user.m_SteamID);
@@ -34,6 +43,7 @@ namespace Steamworks
         // The board's entries, best first (empty for an unknown board).
         public static List<LeaderboardEntry> GetEntries(string board)
         {
+            SteamAccount.Load();
             List<LeaderboardEntry> list;
             return boards.TryGetValue(board, out list) ? new List<LeaderboardEntry>(list) : new List<LeaderboardEntry>();
         }
