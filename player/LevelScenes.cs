@@ -66,9 +66,9 @@ public static partial class LevelScenes
     private const string NextLevelText = "Next level (Return)|Nästa nivå (Retur)|Seuraava kenttä (Enter)|다음 레벨 (Enter)"
         + "|下一关（回车键）|Niveau suivant (Entrée)";
     private const string MainMenuText = "Main menu|Huvudmeny|Päävalikko|메인 메뉴|主菜单|Menu principal";
-    internal const string SortTopText = "Top scores (L: around you)|Bästa resultat (L: runt dig)|Parhaat tulokset (L: omat lähellä)"
+    private const string SortTopText = "Top scores (L: around you)|Bästa resultat (L: runt dig)|Parhaat tulokset (L: omat lähellä)"
         + "|최고 점수 (L: 내 주변)|最高分（L：我的附近）|Meilleurs scores (L : autour de vous)";
-    internal const string SortAroundText = "Around you (L: top scores)|Runt dig (L: bästa resultat)"
+    private const string SortAroundText = "Around you (L: top scores)|Runt dig (L: bästa resultat)"
         + "|Omat lähellä (L: parhaat tulokset)|내 주변 (L: 최고 점수)|我的附近（L：最高分）|Autour de vous (L : meilleurs scores)";
 
     // Clothing items a campaign win unlocks (CurrentLevel.Unlocks), and an Iron win (UnlocksIF).
