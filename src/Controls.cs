@@ -208,9 +208,10 @@ public class Controls : MonoBehaviour
 		print("Buttons here: " + Childcount);
 		Buttons = new Transform[Childcount];
 
-		// Only the first Childcount children are checked, so any inactive child breaks the match
-		// between index and slot. Untagged children leave their entry null.
-		for(int i = 0; i < Childcount; i++)
+		// Slots count the active children only, so an inactive child takes no slot. Untagged
+		// children leave their entry null.
+		int slot = 0;
+		for(int i = 0; i < ButtonsParent.transform.childCount; i++)
 		{
 			
 			
@@ -218,9 +219,9 @@ public class Controls : MonoBehaviour
 			{
 				if(ButtonsParent.transform.GetChild(i).gameObject.tag == "Button")
 				{
-					Buttons[i] = ButtonsParent.transform.GetChild(i);
+					Buttons[slot] = ButtonsParent.transform.GetChild(i);
 				}
-				
+				slot++;
              	
             
 			}

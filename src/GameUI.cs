@@ -16,6 +16,11 @@ public class GameUI : MonoBehaviour
     public Text[] txts;
     private float endtimer;
     private float endfadetimer;
+    /// <summary>
+    /// Set once a result screen has played its sound. HideAll leaves it alone, so hiding the UI
+    /// (which runs HideAll every frame) does not replay the sound.
+    /// </summary>
+    private bool endsoundplayed;
     public Image FrostedBG;
     public GameObject[] LInfo;
     private int totallevels;
@@ -234,10 +239,11 @@ public class GameUI : MonoBehaviour
                 Cursor.lockState = CursorLockMode.Locked;
             }
 
-            // Both timers are reset on every start-line frame, so each result screen begins its
-            // delay and blur fade from zero.
+            // Both timers and the sound flag are reset on every start-line frame, so each result
+            // screen begins its delay and blur fade from zero and plays its sound once.
             endtimer = 0;
             endfadetimer = 0;
+            endsoundplayed = false;
             HideAll();
             UI_BG.SetActive(true);
             txts[1].gameObject.SetActive(true);
@@ -375,12 +381,16 @@ public class GameUI : MonoBehaviour
                 // Normal mode has no loss delay. Setting endtimer to 1 lets the cursor appear at
                 // once.
                 endtimer = 1;
-                // Checking the retry button makes the game-over sound play only once per loss, on
-                // the frame the button first appears.
+                // The retry button comes back whenever it was hidden; the game-over sound plays
+                // only once per loss.
                 if (!btn_Retry.activeSelf)
                 {
                     btn_Retry.SetActive(true);
-                    Audio_GameOver.Play();
+                    if (!endsoundplayed)
+                    {
+                        Audio_GameOver.Play();
+                        endsoundplayed = true;
+                    }
                 }
                 txts[5].gameObject.SetActive(true);
                 if (Globals.CurrentMode == Mode.Normal)
@@ -472,7 +482,7 @@ public class GameUI : MonoBehaviour
             if (Globals.CurrentMode == Mode.Iron)
             {
                 // IFfail acts as a done flag. Once it is shown, the endurance failure screen is
-                // not rebuilt and its sound is not replayed.
+                // not rebuilt while it stays shown, and its sound is played only once.
                 if (!IFfail.activeSelf)
                 {
                     // A one-second pause before the endurance failure screen appears. Unlike
@@ -490,7 +500,11 @@ public class GameUI : MonoBehaviour
                         // The stats text is three lines: the endurance summary, the level reached
                         // out of the total, and the time on the failed level.
                         IFstats.text = CL.SaveCode.IF_finalstring + "\n" + Globals.IFlvl + "/" + Globals.IFlvlcount + "\n" + CL.stseconds;
-                        IF_Audio_fail.Play();
+                        if (!endsoundplayed)
+                        {
+                            IF_Audio_fail.Play();
+                            endsoundplayed = true;
+                        }
                         btn_Retry.SetActive(true);
                         btn_MPReturn.SetActive(true);
                     }
@@ -739,8 +753,8 @@ public class GameUI : MonoBehaviour
                         {
                             CL.NextLevel();
                         }
-                        // btn_Next acts as a done flag, so the result buttons and sounds are set
-                        // up only once.
+                        // btn_Next acts as a done flag, so the result buttons are set up only once
+                        // while they stay shown, and the sound is played only once.
                         if (!btn_Next.activeSelf)
                         {
                             btn_Next.SetActive(true);
@@ -768,7 +782,11 @@ public class GameUI : MonoBehaviour
                                 IFpath.SetActive(true);
                                 IFtime.text = CL.SaveCode.IF_time.ToString();
                                 IFstats.text = CL.SaveCode.IF_finalstring+"\n"+Globals.IFlvl+"/"+Globals.IFlvlcount+"\n"+ CL.stseconds;
-                                IF_Audio_continue.Play();
+                                if (!endsoundplayed)
+                                {
+                                    IF_Audio_continue.Play();
+                                    endsoundplayed = true;
+                                }
                             }
                         }
                     }

@@ -45,7 +45,7 @@ public class MainMenuCode : MonoBehaviour {
     }
     /// <summary>
     /// Each call moves one step on. A step whose condition is already met calls this method again
-    /// to skip itself, so IntroStep ends on the first step that should show.
+    /// to skip itself and returns, so IntroStep ends on the first step that should show.
     /// </summary>
     public void NextIntro(){
         IntroStep++;
@@ -58,14 +58,17 @@ public class MainMenuCode : MonoBehaviour {
             //language selection only when none is stored
             if(Intro[IntroStep].name == "Intro_Lang" && PlayerPrefs.HasKey("Language") == true){
                 NextIntro();
+                return;
             }
             //gamepad warning on first play
             if(Intro[IntroStep].name == "Intro_Gamepad" && PlayerPrefs.HasKey("FirstSessionStarted") == true){
                 NextIntro();
+                return;
             }
             //game updated
             if(Intro[IntroStep].name == "Intro_Update" && GameVer == PlayerPrefs.GetInt("GameVer", 0)){
                 NextIntro();
+                return;
             }
             HideIntroSteps();
             Intro[IntroStep].SetActive(true);
@@ -183,7 +186,7 @@ public class MainMenuCode : MonoBehaviour {
         else
             mixerMaster.SetFloat("MasterVol", Mathf.Log10(i * .1f) * 20);
         // This reads the saved preference, not the argument i.
-        Globals.StoredMasterVol = Mathf.Log10(PlayerPrefs.GetInt("Options_Volume", 7) * .1f) * 20;
+        Globals.StoredMasterVol = PlayerPrefs.GetInt("Options_Volume", 7) == 0 ? -80f : Mathf.Log10(PlayerPrefs.GetInt("Options_Volume", 7) * .1f) * 20;
     }
     /// <summary>
     /// Only 1 enables; any other value disables. This changes the shared profile asset, so every

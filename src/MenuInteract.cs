@@ -205,6 +205,8 @@ public class MenuInteract : MonoBehaviour {
     }
     public void LevelBtnsReset(){//when no checkpoints exists, reset all the levels
         for(int b = 0; b < Childcount ; b++){
+            // An inactive or untagged child left its slot empty.
+            if(Buttons[b] == null) continue;
             // Uses > where HideBtns uses >=, so the button at index bestlevel stays visible here.
             if(Buttons[b].GetSiblingIndex() > SC.bestlevel){
                 Buttons[b].gameObject.SetActive(false);
@@ -215,27 +217,27 @@ public class MenuInteract : MonoBehaviour {
         Childcount = 0;
     }
     /// <summary>
-    /// Direction comes from comparing i with IndNum. A null slot is skipped by one more step in the
-    /// same direction. The exit event goes to the neighbour behind the move: i−1 going down, i+1
-    /// going up.
+    /// Direction is the held navigation direction, else it comes from comparing i with IndNum, so a
+    /// wrap-around keeps the direction of the key. A null slot is skipped by one more step in the
+    /// same direction, wrapping past either end. The exit event goes to the button just left.
     /// </summary>
     public void SetIndicatorPos(int i){
         if(Buttons.Length != 1){
-            if(i > IndNum){
+            if(NavDir == "down" || (NavDir != "up" && i > IndNum)){
                 Audio_Down.Play();
-                if(Buttons[i - 1] != null && Buttons[i - 1].GetComponent<HoverCode>().UE_HoverExit != null)Buttons[i - 1].GetComponent<HoverCode>().UE_HoverExit.Invoke();
+                if(Buttons[IndNum] != null && Buttons[IndNum].GetComponent<HoverCode>().UE_HoverExit != null)Buttons[IndNum].GetComponent<HoverCode>().UE_HoverExit.Invoke();
                 if(Buttons[i] != null){
                     IndNum = i;
                 }else{
-                    IndNum = i + 1;
+                    IndNum = (i + 1) % Buttons.Length;
                 }
             }else{
                 Audio_Up.Play();
-                if(Buttons[i + 1] != null && Buttons[i + 1].GetComponent<HoverCode>().UE_HoverExit != null)Buttons[i + 1].GetComponent<HoverCode>().UE_HoverExit.Invoke();
+                if(Buttons[IndNum] != null && Buttons[IndNum].GetComponent<HoverCode>().UE_HoverExit != null)Buttons[IndNum].GetComponent<HoverCode>().UE_HoverExit.Invoke();
                 if(Buttons[i] != null){
                     IndNum = i;
                 }else{
-                    IndNum = i - 1;
+                    IndNum = (i + Buttons.Length - 1) % Buttons.Length;
                 }
             }
             SelectIndicator.transform.position = Buttons[IndNum].position;

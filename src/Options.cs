@@ -40,8 +40,9 @@ public class Options : MonoBehaviour
         // Quality is not taken from PlayerPrefs. The level Unity is already running is re-applied
         // only to refresh the label.
         SetQuality(QualitySettings.GetQualityLevel());
-        // The default is the last entry in Screen.resolutions.
-        SetResolution(PlayerPrefs.GetInt("Options_Resolution",Screen.resolutions.Length - 1));
+        // The default is the last entry in Screen.resolutions, as is a saved entry past the end of
+        // this display's list.
+        SetResolution(Mathf.Clamp(PlayerPrefs.GetInt("Options_Resolution",Screen.resolutions.Length - 1), 0, Screen.resolutions.Length - 1));
         // Runs after SetResolution. On a first run the fullscreen key is still missing there and
         // reads as 0, so the window is set first and fullscreen follows here.
         SetFullscreen(PlayerPrefs.GetInt("Options_Fullscreen",1));

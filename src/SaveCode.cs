@@ -180,7 +180,7 @@ public class SaveCode : MonoBehaviour
 			{
 				//check version//////////////////////////////////////////////////////////////////////
 				if (PlayerPrefs.GetInt("DataBaseVer")!=databaseversion) {
-					UpdateDatabase(1);	
+					UpdateDatabase(level, 1);	
 				} else {
 					LoadProcess(level, 1);
 				}
@@ -194,7 +194,7 @@ public class SaveCode : MonoBehaviour
 			{
 				//check version//////////////////////////////////////////////////////////////////////
 				if (PlayerPrefs.GetInt("DataBaseVer")!=databaseversion) {
-					UpdateDatabase(0);	
+					UpdateDatabase(level, 0);	
 				} else {
 					LoadProcess(level, 0);
 				}
@@ -272,7 +272,7 @@ public class SaveCode : MonoBehaviour
 		file.Close();
 	}
 
-	void UpdateDatabase(int platform)
+	void UpdateDatabase(int level, int platform)
 	{
 		print("Couldn't update database, Creating new");
 		try
@@ -324,6 +324,7 @@ public class SaveCode : MonoBehaviour
 				Directory.CreateDirectory(Application.persistentDataPath + "/" + SteamUser.GetSteamID());
 				file = File.Create(Application.persistentDataPath + "/" + SteamUser.GetSteamID() + "/playerInfo.dat");
 			}
+			PlayerData old = data;
 			data = new PlayerData();
 
 			//transfer old stuff to new file
@@ -333,6 +334,23 @@ public class SaveCode : MonoBehaviour
 			if (levelskip.Length!=0) {
 				data.levelskip = levelskip;
 			}
+			data.XP = old.XP;
+			data.IF_levelreached = old.IF_levelreached;
+			data.IF_time = old.IF_time;
+			data.IF_final = old.IF_final;
+			data.SR_time = old.SR_time;
+			data.SR_final = old.SR_final;
+			int[][] from = { old.medal, old.clothes, old.charHat, old.charFace, old.charNeck, old.charShirt, old.charPants, old.charShoes, old.charStilts, old.charSkin, old.invCtrl, old.ctrlDevice };
+			int[][] to = { data.medal, data.clothes, data.charHat, data.charFace, data.charNeck, data.charShirt, data.charPants, data.charShoes, data.charStilts, data.charSkin, data.invCtrl, data.ctrlDevice };
+			for (int i = 0; i < from.Length; i++)
+			{
+				if (from[i] != null) {
+					System.Array.Copy(from[i], to[i], System.Math.Min(from[i].Length, to[i].Length));
+				}
+			}
+			if (old.names != null) {
+				System.Array.Copy(old.names, data.names, System.Math.Min(old.names.Length, data.names.Length));
+			}
             SetDefaultClothes();
 			//save, and update file version
 
@@ -341,7 +359,7 @@ public class SaveCode : MonoBehaviour
 
 			PlayerPrefs.SetInt("DataBaseVer", databaseversion);
 
-            LoadProcess(1, platform);
+            LoadProcess(level, platform);
 		}
 		catch (System.Exception e)
 		{
@@ -349,6 +367,7 @@ public class SaveCode : MonoBehaviour
 			print("Couldn't update database, Creating new");
 			if (file != null) file.Close();
 			CreateFile(platform);
+			LoadProcess(level, platform);
 		}
 
 		

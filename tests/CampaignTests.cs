@@ -139,6 +139,31 @@ public class CampaignTests
         }
     }
 
+    // With the UI option off (HideAll every frame), a result screen plays its sound once.
+    [Theory]
+    [InlineData(Mode.SP, "Death", "Audio_GameOver")]
+    [InlineData(Mode.Iron, "Death", "IF_Audio_fail")]
+    [InlineData(Mode.Iron, "FinishLine", "IF_Audio_continue")]
+    public void WithTheUiOffAResultSoundPlaysOnce(Mode mode, string end, string sound)
+    {
+        using (Harness h = new Harness(2, setup: () =>
+        {
+            Globals.CurrentMode = mode;
+            PlayerPrefs.SetInt("Options_UI", 0);
+        }))
+        {
+            h.Run(Start, Countdown, "frames 25", "touch Guy-Torso " + end, "frames 1");
+            AudioSource a = Harness.Get<AudioSource>(sound);
+            for (int i = 0; i < 150 && !a.isPlaying; i++)
+            {
+                h.Run("frames 1");
+            }
+            Assert.True(a.isPlaying);
+            h.Run("frames 60");
+            Assert.False(a.isPlaying);
+        }
+    }
+
     private static float Volume()
     {
         float v;

@@ -1,6 +1,7 @@
 // Job 10: controls.
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ControlsTests
@@ -45,6 +46,32 @@ public class ControlsTests
             h.Run(OptionsTests.Taps("DownArrow", 2));
             h.Run("tap Return", "frames 2");
             Assert.Equal("A", Binding(h.Run("show"), "Leftstilt"));
+        }
+    }
+
+    // A hidden row among the bindings takes no slot: every label still lands on its own row.
+    [Fact]
+    public void AHiddenRowTakesNoSlot()
+    {
+        using (Harness h = new Harness(setup: OptionsTests.AtMenu))
+        {
+            GameObject panel = SceneManager.GetActiveScene().GetRootGameObjects().First(g => g.name == "Controls");
+            Transform buttons = panel.transform.GetChild(0);
+            GameObject hidden = new GameObject("Button-Hidden");
+            hidden.tag = "Button";
+            hidden.SetActive(false);
+            hidden.transform.SetParent(buttons);
+            foreach (Transform row in buttons.Cast<Transform>().Skip(5).Where(t => t != hidden.transform).ToList())
+            {
+                row.SetParent(null);
+                row.SetParent(buttons);
+            }
+            OptionsTests.Open(h, 7);
+            h.Run("frames 1");
+            string s = h.Run("show");
+            Assert.Equal("A", Binding(s, "Leftstilt"));
+            Assert.Equal("Action4", Binding(s, "RetryPad"));
+            Assert.DoesNotContain("Exception", h.Log);
         }
     }
 

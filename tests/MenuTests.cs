@@ -156,6 +156,7 @@ public class MenuTests
             string s = h.Run("frames 60", "show");
             Assert.DoesNotContain("Intro_", s);
             Assert.Contains("PermanentElements/PressStart: Press any key", s);
+            Assert.DoesNotContain("Exception", h.Log);
         }
         // A new GameVer: only the update notice.
         using (Harness h = new Harness(setup: () => PlayerPrefs.SetInt("FirstSessionStarted", 1)))
@@ -183,6 +184,31 @@ public class MenuTests
             Assert.Equal(0, Selected("NewGame"));
             h.Run("pad DPadUp", "frames 1", "pad DPadUp 0", "frames 1");
             Assert.Equal(4, Selected("NewGame"));
+        }
+    }
+
+    // A wrap keeps the key's direction: its sound, the exit event of the button left, and an
+    // untagged last child (a footer) passed over towards the other end.
+    [Fact]
+    public void AWrapKeepsTheKeysDirectionAndPassesOverAFooter()
+    {
+        using (Harness h = new Harness(setup: AtMenu))
+        {
+            Transform buttons = Harness.Get<SteamCode>("SteamCode").Code.transform.GetChild(0).GetChild(0);
+            new GameObject("Footer").transform.SetParent(buttons);
+            AudioSource up = Harness.Get<AudioSource>("Audio_Up");
+            AudioSource down = Harness.Get<AudioSource>("Audio_Down");
+            h.Run("frames 20", "tap UpArrow", "frames 2");
+            Assert.Equal(8, Selected("Menu"));
+            Assert.True(up.isPlaying && !down.isPlaying);
+
+            int left = 0;
+            Harness.Get<HoverCode>("Code/Menu/Buttons/Button-Credits").UE_HoverExit.AddListener(() => left++);
+            h.Run("frames 15", "tap DownArrow", "frames 2");
+            Assert.Equal(0, Selected("Menu"));
+            Assert.True(down.isPlaying && !up.isPlaying);
+            Assert.Equal(1, left);
+            Assert.DoesNotContain("Exception", h.Log);
         }
     }
 }

@@ -98,6 +98,8 @@ public class OptionsTests
 
     // Options starts with the menu, not when its panel opens: a saved Music Off is applied, and
     // every key is written with its default, so the levels find Options_Leaderboards and _Volume.
+    // A resolution saved on a display with more modes falls back to this one's last, and the
+    // settings after it still apply.
     [Fact]
     public void SavedOptionsAreAppliedAndWrittenWhenTheMenuLoads()
     {
@@ -105,6 +107,8 @@ public class OptionsTests
         {
             AtMenu();
             PlayerPrefs.SetInt("Options_Music", 0);
+            PlayerPrefs.SetInt("Options_Resolution", 5);
+            PlayerPrefs.SetInt("Options_Vsync", 0);
         }))
         {
             h.Run("frames 2");
@@ -112,6 +116,8 @@ public class OptionsTests
             Assert.Equal(-80f, music);
             Assert.Equal(1, PlayerPrefs.GetInt("Options_Leaderboards"));
             Assert.Equal(7, PlayerPrefs.GetInt("Options_Volume"));
+            Assert.Equal(2, PlayerPrefs.GetInt("Options_Resolution"));
+            Assert.Equal(0, QualitySettings.vSyncCount);
         }
     }
 

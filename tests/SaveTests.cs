@@ -61,6 +61,7 @@ public class SaveTests
         }
     }
 
+    // Times below level 27 and the skips are carried over, and so is the rest of the progress.
     [Fact]
     public void AnOlderSaveIsMigratedWithItsTimesBelowLevel27AndItsSkips()
     {
@@ -70,6 +71,10 @@ public class SaveTests
             Save.SaveLevelTime(5, 20f);
             Save.SaveLevelTime(30, 40f);
             Save.SkipLevel(7);
+            Save.UnlockItem(105);
+            Save.SaveChar("charHat", 4);
+            Save.SaveName("Ann");
+            Save.SaveIF(2, 30f);
             PlayerPrefs.SetInt("DataBaseVer", 9);
 
             h.Restart(2);
@@ -79,6 +84,10 @@ public class SaveTests
             Assert.Equal(31, Save.bestlevel);
             Assert.Equal(1, Save.levelskip[7]);
             Assert.Equal(1, Save.levelskipcount);
+            Assert.Equal(1, Save.clothes[105]);
+            Assert.Equal(4, Save.charHat[0]);
+            Assert.Equal("Ann", Save.names[0]);
+            Assert.Equal(30f, Save.IF_time);
             Save.Load(5);
             Assert.Equal(20f, Save.bestfinaltime);
             Save.Load(30);
@@ -86,8 +95,11 @@ public class SaveTests
         }
     }
 
-    [Fact]
-    public void AnUnreadableOlderSaveStartsAfresh()
+    // The new save is loaded at once, so the menu (which loads it only then) has it too.
+    [Theory]
+    [InlineData(4, "LevelStuff", 4)]
+    [InlineData(0, "Code", 1)]
+    public void AnUnreadableOlderSaveStartsAfresh(int scene, string holder, int bestlevel)
     {
         using (Harness h = new Harness(2))
         {
@@ -95,11 +107,14 @@ public class SaveTests
             File.WriteAllText(SaveFile(h), "not a save");
             PlayerPrefs.SetInt("DataBaseVer", 9);
 
-            h.Restart(4);
-            h.Run("tap Space", "frames 2");
+            h.Restart(scene, () => Globals.GameRunning = true);
+            h.Run("tap Space", "frames 30");
             Assert.Equal(10, PlayerPrefs.GetInt("DataBaseVer"));
-            Assert.Equal(4, Save.bestlevel);
-            Assert.Equal(1000f, Save.bestfinaltime);
+            SaveCode save = Harness.Get<SaveCode>(holder);
+            Assert.Equal(bestlevel, save.bestlevel);
+            Assert.Equal(1000f, save.bestfinaltime);
+            // (The failed read itself is printed; nothing else throws.)
+            Assert.DoesNotMatch("(?m)^Exception: ", h.Log);
         }
     }
 }
