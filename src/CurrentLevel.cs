@@ -154,8 +154,9 @@ public class CurrentLevel : MonoBehaviour {
         attempts++;
 
         // The previous attempt's time is added before the timer is zeroed at the end of this
-        // method.
-        totalseconds += (float)timer;
+        // method. A won attempt was already added by Win.
+        if (!FinishScript.Finished)
+            totalseconds += (float)timer;
 
         // attempts only ever increases, so each of these fires at most once per scene load.
         if (attempts == 25)
@@ -244,7 +245,7 @@ public class CurrentLevel : MonoBehaviour {
 
         if (Globals.CurrentMode == Mode.LevelCam)
         {
-            if (exittimer > 20)
+            if (exittimer > 20 && !levelfinished)
             {
                 NextLevel();
             }
@@ -380,7 +381,9 @@ public class CurrentLevel : MonoBehaviour {
                     if (Globals.device.Action1.WasPressed || Input.GetKeyUp(KeyCode.Return) || Input.GetKeyUp(KeyCode.Space))
                         StartLevel();
 
-                    if (holdgrad == null)
+                    // The hold bar is taken from the button once it shows. Hidden (no skip offered,
+                    // or the UI off) it is not found, and the hold works without a bar.
+                    if (holdgrad == null && GameObject.Find("btn_Skip") != null)
                     {
                         holdgrad = GameObject.Find("btn_Skip").transform.GetChild(1).GetComponent<RectTransform>();
                     }
@@ -418,16 +421,19 @@ public class CurrentLevel : MonoBehaviour {
 
                     if (MPstate == 4)
                     {
-                        if (holdgrad == null)
+                        if (holdgrad == null && GameObject.Find("btn_MPReturn") != null)
                         {
                             holdgrad = GameObject.Find("btn_MPReturn").transform.GetChild(1).GetComponent<RectTransform>();
                         }
 
                         if (Globals.device.Action1 || Input.GetKey(KeyCode.Return) || Input.GetKey(KeyCode.Space))
                         {
-                            // Holding for over 1 second in MPstate 4 returns to scene 0.
+                            // Holding for over 1 second in MPstate 4 returns to scene 0, once.
                             if (holdtimer > 1f && skipping == false)
+                            {
+                                levelfinished = true;
                                 ChangeScene(0);
+                            }
                             else
                                 holdtimer += Time.deltaTime;
                         }
@@ -467,7 +473,10 @@ public class CurrentLevel : MonoBehaviour {
                             NextLevel();
 
                         else if(MPstate == 4)
+                        {
+                            levelfinished = true;
                             ChangeScene(0);
+                        }
                     }
                 }
 

@@ -38,6 +38,8 @@ public class HatCode : MonoBehaviour
 
     void LooseHat()
     {
+        // A hat that has already fallen off has nothing left to come loose from.
+        if (transform.parent == null) return;
         GetComponent<Rigidbody>().isKinematic = false;
         GetComponent<MeshCollider>().isTrigger = false;
         transform.tag = "NoColl";

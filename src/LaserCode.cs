@@ -30,7 +30,8 @@ public class LaserCode : MonoBehaviour
                 foreach (MeshRenderer mesh in FellaMR)
                 {
                     // Every entry is TeleportMat itself, so setting _Cutoff changes it for every
-                    // renderer using that material.
+                    // renderer using that material. Each renderer keeps its own number of slots.
+                    intMaterials = mesh.sharedMaterials;
                     for (int i = 0; i < intMaterials.Length; i++)
                     {
                         intMaterials[i].SetFloat("_Cutoff", cutval);

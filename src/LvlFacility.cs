@@ -44,7 +44,8 @@ public class LvlFacility : MonoBehaviour
                 cutval += Time.deltaTime/2;
                 foreach (MeshRenderer MR in FellaMR)
                 {
-
+                    // Each renderer keeps its own number of slots.
+                    intMaterials = MR.sharedMaterials;
                     for (int i = 0; i < intMaterials.Length; i++)
                     {
                         intMaterials[i].SetFloat("_Cutoff", cutval);
@@ -55,7 +56,7 @@ public class LvlFacility : MonoBehaviour
 
                 foreach (SkinnedMeshRenderer SMR in FellaSMR)
                 {
-
+                    intMaterials = SMR.sharedMaterials;
                     for (int i = 0; i < intMaterials.Length; i++)
                     {
                         intMaterials[i].SetFloat("_Cutoff", cutval);

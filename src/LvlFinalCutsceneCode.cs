@@ -237,6 +237,8 @@ public class LvlFinalCutsceneCode : MonoBehaviour
             {
                 NextLevel();
             }
+            // The fade takes over from here, so the skip acts once.
+            enabled = false;
         }
 
     }

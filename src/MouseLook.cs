@@ -14,7 +14,8 @@ public class MouseLook : MonoBehaviour
 	{
 		Vector3 rot = transform.localRotation.eulerAngles;
    		rotY = rot.y;
-   		rotX = rot.x;
+   		// Euler x reads 0..360, so a view pitched up (say 350) is taken as -10 before clamping.
+   		rotX = rot.x > 180 ? rot.x - 360 : rot.x;
 	}
  
 	void Update ()

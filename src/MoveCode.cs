@@ -15,17 +15,17 @@ public class MoveCode : MonoBehaviour
     {
         if(RandomRotX)
         {
-            transform.localEulerAngles = new Vector3(Random.Range(0,360),transform.localRotation.y,transform.localRotation.z);
+            transform.localEulerAngles = new Vector3(Random.Range(0,360),transform.localEulerAngles.y,transform.localEulerAngles.z);
         }
 
         if(RandomRotY)
         {
-            transform.localEulerAngles = new Vector3(transform.localRotation.x,Random.Range(0,360),transform.localRotation.z);
+            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x,Random.Range(0,360),transform.localEulerAngles.z);
         }
         
         if(RandomRotZ)
         {
-            transform.localEulerAngles = new Vector3(transform.localRotation.x,transform.localRotation.y,Random.Range(0,360));
+            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x,transform.localEulerAngles.y,Random.Range(0,360));
         }
 
         if(LocalReposition != Vector3.zero)

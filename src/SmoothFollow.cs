@@ -75,7 +75,7 @@ public class SmoothFollow : MonoBehaviour
 			CamPosY -= 2 *Time.deltaTime;	
 		}
 
-		if (Input.GetKey(KeyCode.LeftControl) && Input.GetKeyUp(KeyCode.U)) {
+		if (Input.GetKey(KeyCode.LeftControl) && Input.GetKey(KeyCode.U)) {
 			CamPosX = CamPosDefault.x;
 			CamPosY = CamPosDefault.y;
 			CamPosZ = CamPosDefault.z;

@@ -13,7 +13,7 @@ public class StayUpright : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		RB.AddRelativeTorque (transform.right * -transform.rotation.x * 200);
+		RB.AddRelativeTorque (Vector3.right * -transform.rotation.x * 200);
 
 	}
 }

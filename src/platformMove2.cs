@@ -21,7 +21,7 @@ public class PlatformMove2 : MonoBehaviour {
 		// Stays put until the pause falls below 0.1 s.
 		if (pauseTimer<0.1f)
 		{
-			GetComponent<Rigidbody>().MovePosition(transform.localPosition + (platVec*speed) * Time.deltaTime);
+			GetComponent<Rigidbody>().MovePosition(transform.position + (platVec*speed) * Time.deltaTime);
 		}
 		else
 		{

@@ -25,11 +25,11 @@ public class PlatformMove3 : MonoBehaviour {
 			{
 				// divspeed is the seconds per leg: therePos (0,0,4) with divspeed 2 moves 2
 				// units/s.
-				GetComponent<Rigidbody>().MovePosition(transform.localPosition + (therePos/divspeed) * Time.deltaTime);
+				GetComponent<Rigidbody>().MovePosition(transform.position + (therePos/divspeed) * Time.deltaTime);
 			}
 			else
 			{
-				GetComponent<Rigidbody>().MovePosition(transform.localPosition - (therePos/divspeed) * Time.deltaTime);
+				GetComponent<Rigidbody>().MovePosition(transform.position - (therePos/divspeed) * Time.deltaTime);
 			}
 		}
 		else
@@ -37,12 +37,12 @@ public class PlatformMove3 : MonoBehaviour {
 			pauseTimer-=Time.deltaTime;
 		}
 		// dirfwd starts false, so arriving back at here flips it forward with a pause.
-		if (Vector3.Distance(transform.position,there)<0.1f && dirfwd)
+		if (Vector3.Distance(transform.localPosition,there)<0.1f && dirfwd)
 		{
 			dirfwd=false;
 			pauseTimer=pauseTime;
 		}
-		if (Vector3.Distance(transform.position,here)<0.1f && !dirfwd)
+		if (Vector3.Distance(transform.localPosition,here)<0.1f && !dirfwd)
 		{
 			dirfwd=true;
 			pauseTimer=pauseTime;

@@ -38,7 +38,7 @@ public class PlatformMoveTransform : MonoBehaviour {
 		// Moves only when less than 0.1 s of pause remains.
 		if (pauseTimer<0.1f)
 		{
-			transform.localPosition=new Vector3(transform.position.x,transform.position.y,transform.position.z+speedVar*Time.deltaTime);
+			transform.localPosition=new Vector3(transform.localPosition.x,transform.localPosition.y,transform.localPosition.z+speedVar*Time.deltaTime);
 		}
 		else
 		{

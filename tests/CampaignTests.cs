@@ -164,6 +164,20 @@ public class CampaignTests
         }
     }
 
+    // A retry after a win does not add the won attempt's time to the total a second time.
+    [Fact]
+    public void ARetryAfterAWinCountsItsTimeOnce()
+    {
+        using (Harness h = new Harness(2))
+        {
+            h.Run(Start, Countdown, "frames 25", "touch Guy-Torso FinishLine", "frames 1");
+            float total = CL.totalseconds;
+            h.Run("tap R", "frames 2");
+            Assert.Equal(State.Startline, Globals.CurrentState);
+            Assert.Equal(total, CL.totalseconds);
+        }
+    }
+
     private static float Volume()
     {
         float v;
@@ -276,6 +290,18 @@ public class CampaignTests
             h.Run("key N", "frames 60", "unkey N", "frames 60");
             Assert.Equal(next, Scene);
             Assert.Equal(skips, Save.levelskipcount);
+            Assert.DoesNotMatch("(?m)^Exception: ", h.Log);
+        }
+    }
+
+    // With the UI off the skip button is hidden, and holding N still skips.
+    [Fact]
+    public void WithTheUiOffHoldingNStillSkips()
+    {
+        using (Harness h = new Harness(5, setup: () => PlayerPrefs.SetInt("Options_UI", 0)))
+        {
+            h.Run(Start, Countdown, "touch Guy-Torso Death", "frames 2", "key N", "frames 60", "unkey N", "frames 60");
+            Assert.Equal(6, Scene);
         }
     }
 

@@ -211,6 +211,7 @@ public class IronTests
 
             h.Run("frames 60", "unkey Escape", "frames 100");
             Assert.Equal(0, Scene);
+            Assert.Single(Regex.Matches(h.Log, "changing scene to 0"));
         }
     }
 
@@ -233,6 +234,7 @@ public class IronTests
             Assert.Equal(41, Scene);
             h.Run("key Escape", "frames 60", "unkey Escape", "frames 100");
             Assert.Equal(42, Scene);
+            Assert.Single(Regex.Matches(h.Log, "changing scene to 42"));
         }
     }
 

@@ -31,14 +31,23 @@ public class MechanicsTests
     }
 
     [Theory]
-    [InlineData("Shuttle")]
-    [InlineData("Slider")]
-    [InlineData("Glider")]
-    public void PlatformGoesFourForwardPausesASecondAndComesBack(string name)
+    [InlineData("Shuttle", false)]
+    [InlineData("Slider", false)]
+    [InlineData("Glider", false)]
+    [InlineData("Shuttle", true)]
+    [InlineData("Slider", true)]
+    [InlineData("Glider", true)]
+    public void PlatformGoesFourForwardPausesASecondAndComesBack(string name, bool underOffsetParent)
     {
         using (Harness h = new Harness(17))
         {
             Transform t = Harness.Get<Transform>(name);
+            if (underOffsetParent)
+            {
+                Transform group = new GameObject("Group").transform;
+                group.position = new Vector3(1f, 2f, 3f);
+                t.SetParent(group);
+            }
             float start = t.position.z;
             List<float> z = new List<float>();
             for (int i = 0; i < 400; i++)
@@ -63,6 +72,25 @@ public class MechanicsTests
             Assert.InRange(still, 42, 50);
             // ... and comes back at 2 a second.
             Assert.InRange(z[end + still + 51] - z[end], -2.2f, -1.8f);
+        }
+    }
+
+    // Starting angles are read as degrees: a telescope pitched up keeps its pitch, and a random
+    // turn about one axis keeps the angles about the others.
+    [Fact]
+    public void StartingAnglesAreKept()
+    {
+        using (Harness h = new Harness(28))
+        {
+            Transform scope = Harness.Get<Transform>("Telescope");
+            scope.eulerAngles = new Vector3(-10f, 30f, 0f);
+            GameObject wheel = new GameObject("Pinwheel");
+            wheel.transform.localEulerAngles = new Vector3(20f, 0f, 40f);
+            wheel.AddComponent<MoveCode>().RandomRotY = true;
+            h.Run("frames 2");
+            Assert.Equal(350f, scope.eulerAngles.x, 2);
+            Assert.Equal(20f, wheel.transform.localEulerAngles.x, 2);
+            Assert.Equal(40f, wheel.transform.localEulerAngles.z, 2);
         }
     }
 
