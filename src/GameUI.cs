@@ -17,8 +17,8 @@ public class GameUI : MonoBehaviour
     private float endtimer;
     private float endfadetimer;
     /// <summary>
-    /// Set once a result screen has played its sound. HideAll leaves it alone, so hiding the UI
-    /// (which runs HideAll every frame) does not replay the sound.
+    /// Set once a result screen has played its sound (PlayEndSound). HideAll leaves it alone, so
+    /// hiding the UI (which runs HideAll every frame) does not replay the sound.
     /// </summary>
     private bool endsoundplayed;
     public Image FrostedBG;
@@ -386,11 +386,7 @@ public class GameUI : MonoBehaviour
                 if (!btn_Retry.activeSelf)
                 {
                     btn_Retry.SetActive(true);
-                    if (!endsoundplayed)
-                    {
-                        Audio_GameOver.Play();
-                        endsoundplayed = true;
-                    }
+                    PlayEndSound(Audio_GameOver);
                 }
                 txts[5].gameObject.SetActive(true);
                 if (Globals.CurrentMode == Mode.Normal)
@@ -500,11 +496,7 @@ public class GameUI : MonoBehaviour
                         // The stats text is three lines: the endurance summary, the level reached
                         // out of the total, and the time on the failed level.
                         IFstats.text = CL.SaveCode.IF_finalstring + "\n" + Globals.IFlvl + "/" + Globals.IFlvlcount + "\n" + CL.stseconds;
-                        if (!endsoundplayed)
-                        {
-                            IF_Audio_fail.Play();
-                            endsoundplayed = true;
-                        }
+                        PlayEndSound(IF_Audio_fail);
                         btn_Retry.SetActive(true);
                         btn_MPReturn.SetActive(true);
                     }
@@ -782,11 +774,7 @@ public class GameUI : MonoBehaviour
                                 IFpath.SetActive(true);
                                 IFtime.text = CL.SaveCode.IF_time.ToString();
                                 IFstats.text = CL.SaveCode.IF_finalstring+"\n"+Globals.IFlvl+"/"+Globals.IFlvlcount+"\n"+ CL.stseconds;
-                                if (!endsoundplayed)
-                                {
-                                    IF_Audio_continue.Play();
-                                    endsoundplayed = true;
-                                }
+                                PlayEndSound(IF_Audio_continue);
                             }
                         }
                     }
@@ -1131,6 +1119,18 @@ public class GameUI : MonoBehaviour
             MPStats.text = MPstring;
             btn_MPReturn.SetActive(true);
             CL.MPstate = 4;
+        }
+    }
+
+    /// <summary>
+    /// Plays a result screen's sound once per result; the start line clears the flag.
+    /// </summary>
+    void PlayEndSound(AudioSource sound)
+    {
+        if (!endsoundplayed)
+        {
+            sound.Play();
+            endsoundplayed = true;
         }
     }
 

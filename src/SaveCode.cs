@@ -340,16 +340,13 @@ public class SaveCode : MonoBehaviour
 			data.IF_final = old.IF_final;
 			data.SR_time = old.SR_time;
 			data.SR_final = old.SR_final;
-			int[][] from = { old.medal, old.clothes, old.charHat, old.charFace, old.charNeck, old.charShirt, old.charPants, old.charShoes, old.charStilts, old.charSkin, old.invCtrl, old.ctrlDevice };
-			int[][] to = { data.medal, data.clothes, data.charHat, data.charFace, data.charNeck, data.charShirt, data.charPants, data.charShoes, data.charStilts, data.charSkin, data.invCtrl, data.ctrlDevice };
+			System.Array[] from = { old.medal, old.clothes, old.charHat, old.charFace, old.charNeck, old.charShirt, old.charPants, old.charShoes, old.charStilts, old.charSkin, old.names, old.invCtrl, old.ctrlDevice };
+			System.Array[] to = { data.medal, data.clothes, data.charHat, data.charFace, data.charNeck, data.charShirt, data.charPants, data.charShoes, data.charStilts, data.charSkin, data.names, data.invCtrl, data.ctrlDevice };
 			for (int i = 0; i < from.Length; i++)
 			{
 				if (from[i] != null) {
 					System.Array.Copy(from[i], to[i], System.Math.Min(from[i].Length, to[i].Length));
 				}
-			}
-			if (old.names != null) {
-				System.Array.Copy(old.names, data.names, System.Math.Min(old.names.Length, data.names.Length));
 			}
             SetDefaultClothes();
 			//save, and update file version
