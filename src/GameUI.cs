@@ -315,8 +315,7 @@ public class GameUI : MonoBehaviour
             {
                 // The endurance timer shows the total carried over from earlier levels plus the
                 // time on the current level.
-                float a = CL.SaveCode.IF_time + CL.stseconds;
-                txts[2].text = a.ToString("0.00") + "s";
+                txts[2].text = (CL.SaveCode.IF_time + CL.stseconds).ToString("0.00") + "s";
             }
 
             if (Globals.CurrentMode == Mode.MP)
