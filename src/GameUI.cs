@@ -871,30 +871,30 @@ public class GameUI : MonoBehaviour
             else
             {
                 // For example, with 3 attempts allowed and 1 used, this shows 2 left.
-                int a = PlayerPrefs.GetInt("MpAttempts") - CL.attempts;
+                int attemptsLeft = PlayerPrefs.GetInt("MpAttempts") - CL.attempts;
                 if (MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.English)
                 {
-                    txts[5].text = "ATTEMPTS LEFT: " + a;
+                    txts[5].text = "ATTEMPTS LEFT: " + attemptsLeft;
                 }
                 else if (MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.Swedish)
                 {
-                    txts[5].text = "FÖRSÖK KVAR: " + a;
+                    txts[5].text = "FÖRSÖK KVAR: " + attemptsLeft;
                 }
                 else if (MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.Finnish)
                 {
-                    txts[5].text = "YRITYKSIÄ JÄLJELLÄ: " + a;
+                    txts[5].text = "YRITYKSIÄ JÄLJELLÄ: " + attemptsLeft;
                 }
                 else if (MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.Korean)
                 {
-                    txts[5].text = "속성 왼쪽: " + a;
+                    txts[5].text = "속성 왼쪽: " + attemptsLeft;
                 }
                 else if (MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.ChineseSimplified)
                 {
-                    txts[5].text = "尝试向左: " + a;
+                    txts[5].text = "尝试向左: " + attemptsLeft;
                 }
                 else if (MultiLanguageManager.GetCurrentLanguage() == SystemLanguage.French)
                 {
-                    txts[5].text = "TENTATIVES RESTANTES: " + a;
+                    txts[5].text = "TENTATIVES RESTANTES: " + attemptsLeft;
                 }
 
                 btn_MPNextAttempt.SetActive(true);
