@@ -299,7 +299,7 @@ public class CurrentLevel : MonoBehaviour {
                         StartDone = true;
                     }
 
-                if (Globals.Pause == false && ((bool)Globals.device.Action1 || Input.GetKeyUp(KeyCode.Return) || Input.GetKeyUp(KeyCode.Space) || Input.GetKeyUp(KeyCode.Mouse0) || Input.GetKeyUp(KeyCode.Mouse1)))
+                if (Globals.Pause == false && (Globals.device.Action1 || Input.GetKeyUp(KeyCode.Return) || Input.GetKeyUp(KeyCode.Space) || Input.GetKeyUp(KeyCode.Mouse0) || Input.GetKeyUp(KeyCode.Mouse1)))
                 {
                     StartLevel();
                 }
