@@ -158,7 +158,8 @@ public class CurrentLevel : MonoBehaviour {
         if (!FinishScript.Finished)
             totalseconds += (float)timer;
 
-        // attempts only ever increases, so each of these fires at most once per scene load.
+        // attempts only rises here; MP resets it for each player (at most 10 attempts), so each
+        // of these fires at most once per scene load.
         if (attempts == 25)
             UnlockSteamAchievement("ach_embarrassed");
 
