@@ -341,8 +341,6 @@ public class MPSetup : UnityEngine.MonoBehaviour
 			}
 		}
 	}
-
-	public MPSetup() { }
 }
 
 /// <summary>
@@ -576,6 +574,4 @@ public class NewGame : UnityEngine.MonoBehaviour
 		PlayerPrefs.SetInt("CurrentLevel", 2);
 		MI.ChangeScene(PlayerPrefs.GetInt("CurrentLevel"));
 	}
-
-	public NewGame() { }
 }
