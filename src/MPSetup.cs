@@ -6,14 +6,14 @@ using UnityEngine.UI;
 /// Multiplayer setup screen. Player count, attempts and level pack are kept in PlayerPrefs, so the
 /// last choice is restored the next time the screen opens.
 /// </summary>
-public class MPSetup : UnityEngine.MonoBehaviour
+public class MPSetup : MonoBehaviour
 {
 	private MenuInteract MI;
 	private MPInfo[] MPI;
-	public UnityEngine.UI.Text DescText;
-	public UnityEngine.UI.Text Text_Players;
-	public UnityEngine.UI.Text Text_Attempts;
-	public UnityEngine.UI.Text Text_Levels;
+	public Text DescText;
+	public Text Text_Players;
+	public Text Text_Attempts;
+	public Text Text_Levels;
 	private string lvlstring;
 
 	private void Start()
@@ -347,16 +347,16 @@ public class MPSetup : UnityEngine.MonoBehaviour
 /// New-game menu: the campaign, Iron Fella (locked until the campaign is finished), and
 /// multiplayer.
 /// </summary>
-public class NewGame : UnityEngine.MonoBehaviour
+public class NewGame : MonoBehaviour
 {
 	private MenuInteract MI;
 	private SaveCode SC;
-	private UnityEngine.UI.RawImage NewGameImage;
-	public UnityEngine.Texture Img_None;
-	public UnityEngine.Texture Img_SP;
-	public UnityEngine.Texture Img_IF;
+	private RawImage NewGameImage;
+	public Texture Img_None;
+	public Texture Img_SP;
+	public Texture Img_IF;
 	public LevelInfo[] LInfo;
-	public UnityEngine.UI.Text DescText;
+	public Text DescText;
 
 	private void Start()
 	{
