@@ -73,12 +73,12 @@ public class GetDressed : MonoBehaviour
             {
                 // The prefab is loaded by the Items entry's name, so a matching asset must exist
                 // under Resources/Clothes/Hats.
-                CurrentHat = Instantiate((GameObject)Resources.Load("Clothes/Hats/"+Items[CC.ClothesInt[1]].name, typeof(GameObject)), transform) as GameObject;
+                CurrentHat = Instantiate((GameObject)Resources.Load("Clothes/Hats/"+Items[CC.ClothesInt[1]].name, typeof(GameObject)), transform);
             }
             else //ingame this time
             {
                 // Globals.Player must be a valid index into SC's arrays here.
-                CurrentHat = Instantiate((GameObject)Resources.Load("Clothes/Hats/" + Items[SC.charHat[Globals.Player]].name, typeof(GameObject)), transform) as GameObject;
+                CurrentHat = Instantiate((GameObject)Resources.Load("Clothes/Hats/" + Items[SC.charHat[Globals.Player]].name, typeof(GameObject)), transform);
             }
         }
         else if(gameObject.name == "Face") //Change the face
@@ -89,11 +89,11 @@ public class GetDressed : MonoBehaviour
             }
             if (CC != null && CC.gameObject.activeSelf == true)
             {
-                CurrentFace = Instantiate((GameObject)Resources.Load("Clothes/Face/" + Items[CC.ClothesInt[2]].name, typeof(GameObject)), transform) as GameObject;
+                CurrentFace = Instantiate((GameObject)Resources.Load("Clothes/Face/" + Items[CC.ClothesInt[2]].name, typeof(GameObject)), transform);
             }
             else
             {
-                CurrentFace = Instantiate((GameObject)Resources.Load("Clothes/Face/" + Items[SC.charFace[Globals.Player]].name, typeof(GameObject)), transform) as GameObject;
+                CurrentFace = Instantiate((GameObject)Resources.Load("Clothes/Face/" + Items[SC.charFace[Globals.Player]].name, typeof(GameObject)), transform);
             }
         }
         else if (gameObject.name == "Neck") //Change the neck
@@ -104,11 +104,11 @@ public class GetDressed : MonoBehaviour
             }
             if (CC != null && CC.gameObject.activeSelf == true)
             {
-                CurrentNeck = Instantiate((GameObject)Resources.Load("Clothes/Neck/" + Items[CC.ClothesInt[3]].name, typeof(GameObject)), transform) as GameObject;
+                CurrentNeck = Instantiate((GameObject)Resources.Load("Clothes/Neck/" + Items[CC.ClothesInt[3]].name, typeof(GameObject)), transform);
             }
             else
             {
-                CurrentNeck = Instantiate((GameObject)Resources.Load("Clothes/Neck/" + Items[SC.charNeck[Globals.Player]].name, typeof(GameObject)), transform) as GameObject;
+                CurrentNeck = Instantiate((GameObject)Resources.Load("Clothes/Neck/" + Items[SC.charNeck[Globals.Player]].name, typeof(GameObject)), transform);
             }
         }
         else if (gameObject.name == "Shirt")
