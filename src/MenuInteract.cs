@@ -245,7 +245,7 @@ public class MenuInteract : MonoBehaviour {
         }
     }
     public void NewGame(){
-        // Stores level 1 first so a continue afterwards resumes from it.
+        // The CurrentLevel pref is set to level 1 and read straight back as the scene to load.
         PlayerPrefs.SetInt("CurrentLevel", 1);
         ChangeScene(PlayerPrefs.GetInt("CurrentLevel"));
     }
