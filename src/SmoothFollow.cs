@@ -110,7 +110,7 @@ public class SmoothFollow : MonoBehaviour
 						newcamtimer = 1;
 					}
 					transform.GetChild(0).localPosition = Vector3.Lerp(transform.GetChild(0).localPosition, CamPos, newcamtimer);
-					transform.GetChild(0).GetComponent<Camera>().fieldOfView = 50;
+					transform.GetChild(0).GetComponent<Camera>().fieldOfView = FOVplay;
 
 				}
 			}
