@@ -33,35 +33,34 @@ namespace InControl
         }
 
         internal InputControl GetControl(T type) => controls[(int)type];
-        private InputControl C(T type) => controls[(int)type];
 
-        public InputControl LeftStickX => C(T.LeftStickX);
-        public InputControl LeftStickY => C(T.LeftStickY);
-        public InputControl RightStickX => C(T.RightStickX);
-        public InputControl RightStickY => C(T.RightStickY);
-        public InputControl LeftStickUp => C(T.LeftStickUp);
-        public InputControl LeftStickDown => C(T.LeftStickDown);
-        public InputControl LeftStickLeft => C(T.LeftStickLeft);
-        public InputControl LeftStickRight => C(T.LeftStickRight);
-        public InputControl RightStickUp => C(T.RightStickUp);
-        public InputControl RightStickDown => C(T.RightStickDown);
-        public InputControl RightStickLeft => C(T.RightStickLeft);
-        public InputControl RightStickRight => C(T.RightStickRight);
-        public InputControl DPadUp => C(T.DPadUp);
-        public InputControl DPadDown => C(T.DPadDown);
-        public InputControl DPadLeft => C(T.DPadLeft);
-        public InputControl DPadRight => C(T.DPadRight);
-        public InputControl LeftTrigger => C(T.LeftTrigger);
-        public InputControl RightTrigger => C(T.RightTrigger);
-        public InputControl LeftBumper => C(T.LeftBumper);
-        public InputControl RightBumper => C(T.RightBumper);
-        public InputControl LeftStickButton => C(T.LeftStickButton);
-        public InputControl RightStickButton => C(T.RightStickButton);
-        public InputControl Action1 => C(T.Action1);
-        public InputControl Action2 => C(T.Action2);
-        public InputControl Action3 => C(T.Action3);
-        public InputControl Action4 => C(T.Action4);
-        public InputControl Command => C(T.Command);
+        public InputControl LeftStickX => GetControl(T.LeftStickX);
+        public InputControl LeftStickY => GetControl(T.LeftStickY);
+        public InputControl RightStickX => GetControl(T.RightStickX);
+        public InputControl RightStickY => GetControl(T.RightStickY);
+        public InputControl LeftStickUp => GetControl(T.LeftStickUp);
+        public InputControl LeftStickDown => GetControl(T.LeftStickDown);
+        public InputControl LeftStickLeft => GetControl(T.LeftStickLeft);
+        public InputControl LeftStickRight => GetControl(T.LeftStickRight);
+        public InputControl RightStickUp => GetControl(T.RightStickUp);
+        public InputControl RightStickDown => GetControl(T.RightStickDown);
+        public InputControl RightStickLeft => GetControl(T.RightStickLeft);
+        public InputControl RightStickRight => GetControl(T.RightStickRight);
+        public InputControl DPadUp => GetControl(T.DPadUp);
+        public InputControl DPadDown => GetControl(T.DPadDown);
+        public InputControl DPadLeft => GetControl(T.DPadLeft);
+        public InputControl DPadRight => GetControl(T.DPadRight);
+        public InputControl LeftTrigger => GetControl(T.LeftTrigger);
+        public InputControl RightTrigger => GetControl(T.RightTrigger);
+        public InputControl LeftBumper => GetControl(T.LeftBumper);
+        public InputControl RightBumper => GetControl(T.RightBumper);
+        public InputControl LeftStickButton => GetControl(T.LeftStickButton);
+        public InputControl RightStickButton => GetControl(T.RightStickButton);
+        public InputControl Action1 => GetControl(T.Action1);
+        public InputControl Action2 => GetControl(T.Action2);
+        public InputControl Action3 => GetControl(T.Action3);
+        public InputControl Action4 => GetControl(T.Action4);
+        public InputControl Command => GetControl(T.Command);
 
         public bool CommandWasPressed => Command.WasPressed;
 
