@@ -94,19 +94,19 @@ namespace UnityEngine
 
         public void AddClip(AnimationClip c, string newName) { m_Clips[newName] = c; }
 
-        public bool Play() { return Start(clip); }
+        public bool Play() { return PlayClip(clip); }
 
         public bool Play(string animation, PlayMode mode)
         {
             if (m_Clips.TryGetValue(animation, out AnimationClip c) || (clip != null && clip.name == animation && (c = clip) != null))
             {
-                return Start(c);
+                return PlayClip(c);
             }
             Debug.Log("The animation state " + animation + " could not be played because it couldn't be found!");
             return false;
         }
 
-        bool Start(AnimationClip c)
+        bool PlayClip(AnimationClip c)
         {
             if (c == null)
             {
