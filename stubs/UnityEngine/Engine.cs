@@ -351,7 +351,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Send(GameObject go, string name, object value, bool hasValue)
+        internal static void Send(GameObject go, string name, object value)
         {
             if (!go.activeInHierarchy)
             {

@@ -157,8 +157,8 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the method on every MonoBehaviour here, enabled or not; an inactive object gets nothing.</summary>
-        public void SendMessage(string methodName) { Engine.Send(this, methodName, null, false); }
-        public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true); }
+        public void SendMessage(string methodName) { Engine.Send(this, methodName, null); }
+        public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value); }
 
         /// <summary>A name with '/' is a path of names ending at the object sought.</summary>
         public static GameObject Find(string name)
