@@ -177,7 +177,7 @@ namespace UnityEngine
             return s_Loaded != null && s_Building == null && !go.m_Destroyed && SceneOf(go) == s_Loaded;
         }
 
-        /// <summary>Active objects and assets alike, walked depth first from the loaded scene's roots.</summary>
+        /// <summary>Active and inactive objects alike, walked depth first from the loaded scene's roots.</summary>
         internal static List<GameObject> LiveObjects()
         {
             List<GameObject> list = new List<GameObject>();
