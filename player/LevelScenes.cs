@@ -100,7 +100,7 @@ public static partial class LevelScenes
         GameObject stuff = Obj("LevelStuff", null);
         // Child 0 is the HUD, the one CurrentLevel.Start turns on. GameUI goes before CurrentLevel:
         // on the first lost frame it shows btn_Skip before CurrentLevel looks for it.
-        Transform hud = Rect("Canvas", stuff.transform).transform;
+        Transform hud = Rect("Canvas", stuff.transform);
         hud.gameObject.AddComponent<Canvas>();
         GameUI ui = stuff.AddComponent<GameUI>();
         CurrentLevel cl = stuff.AddComponent<CurrentLevel>();

@@ -134,7 +134,7 @@ public static partial class Prefabs
         Part("LookAt", fella.transform, "LookAt");
         Transform audio = Part("Audio", fella.transform).transform;
         LevelScenes.Sound("Audio_Wind", audio);
-        GameObject oww = Part("Audio_Oww", audio.transform);
+        GameObject oww = Part("Audio_Oww", audio);
         sc.Audio_Oww = new[] { "Oww1", "Oww2", "Oww3" }.Select(n => Clip(oww.AddComponent<AudioSource>(), n)).ToArray();
         LevelScenes.Sound("Audio_aaaaa", audio);
         LevelScenes.Sound("Audio_strain", audio);
