@@ -27,8 +27,7 @@ public static partial class MenuScene
         ppp = ScriptableObject.CreateInstance<PostProcessingProfile>();
 
         // SteamCode comes first and turns "Code" on from its Start (scene 0).
-        GameObject steam = LevelScenes.Obj("SteamCode", null);
-        SteamCode steamCode = steam.AddComponent<SteamCode>();
+        SteamCode steamCode = LevelScenes.Obj("SteamCode", null).AddComponent<SteamCode>();
         GameObject error = LevelScenes.Obj("ErrorSteam", null);
         LevelScenes.Txt("Text", error.transform, "Steam is not running.");
         Engine.MakeAsset(error);

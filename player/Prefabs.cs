@@ -127,8 +127,7 @@ public static partial class Prefabs
         Rigidbody right = Stilt("R", "2", fella.transform, body);
         foreach (Rigidbody stilt in new[] { left, right })
         {
-            HingeJoint joint = fella.AddComponent<HingeJoint>();
-            joint.connectedBody = stilt;
+            fella.AddComponent<HingeJoint>().connectedBody = stilt;
         }
 
         Part("LookAt", fella.transform, "LookAt");
