@@ -1,4 +1,4 @@
-// Jobs 5 and 16: a campaign level played from the intro to the next level, with its rules, and
+// A campaign level played from the intro to the next level, with its rules, and
 // the level flythrough.
 using System.Linq;
 using Steamworks;

@@ -1,4 +1,4 @@
-// Job 10: controls.
+// The controls.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;

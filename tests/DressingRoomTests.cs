@@ -1,4 +1,4 @@
-// Job 8: the dressing room (ChangeClothes, GetDressed, FellaCamCode, HatCode) and the clothes a
+// The dressing room (ChangeClothes, GetDressed, FellaCamCode, HatCode) and the clothes a
 // level's Fella wears.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 6 and 14: Iron Fella (lock, the run, passing over excluded levels, the last level, the
+// Iron Fella (lock, the run, passing over excluded levels, the last level, the
 // Iron ending), the final cutscene and the campaign ending.
 using System;
 using System.Text.RegularExpressions;

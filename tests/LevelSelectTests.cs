@@ -1,4 +1,4 @@
-// Job 4: level select, its preview clip, the time reset and the level's leaderboard.
+// The level select, its preview clip, the time reset and the level's leaderboard.
 using Steamworks;
 using UnityEngine;
 using UnityEngine.SceneManagement;

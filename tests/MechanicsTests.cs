@@ -1,4 +1,4 @@
-// Job 15: the level mechanics, each in its level: moving platforms, the laser and teleport ends,
+// The level mechanics, each in its level: moving platforms, the laser and teleport ends,
 // splashes and stilt additions that come once, cars and the road's end.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Jobs 1-3: start and main menu, menu navigation, new campaign and continue.
+// Start and main menu, menu navigation, new campaign and continue.
 using System.IO;
 using UnityEngine;
 using Xunit;

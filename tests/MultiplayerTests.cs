@@ -1,4 +1,4 @@
-// Job 7: hotseat multiplayer, from the setup panels to the match winner.
+// Hotseat multiplayer, from the setup panels to the match winner.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;

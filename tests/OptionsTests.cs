@@ -1,4 +1,4 @@
-// Jobs 9, 11, 13 and 18: options, language, credits and quit.
+// Options, language, credits and quit.
 using System;
 using System.Linq;
 using UnityEngine;

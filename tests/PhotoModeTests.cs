@@ -1,4 +1,4 @@
-// Job 12: photo mode, from a level's pause menu.
+// Photo mode, from a level's pause menu.
 using Steamworks;
 using UnityEngine;
 using UnityEngine.PostProcessing;

@@ -1,4 +1,4 @@
-// Job 17: the save file, created on the first start, written by each Save* method, and migrated
+// The save file, created on the first start, written by each Save* method, and migrated
 // when it was made under an older database version.
 using System.IO;
 using Steamworks;
