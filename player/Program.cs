@@ -8,7 +8,7 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        int scene = 0;
+        int scene = Game.MainMenu;
         if (args.Length > 0 && !int.TryParse(args[0], out scene))
         {
             Console.Error.WriteLine("usage: player [SCENE]   (SCENE: build index 0..42, default 0)");

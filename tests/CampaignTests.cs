@@ -308,7 +308,7 @@ public class CampaignTests
     [Fact]
     public void RightAltLInTheMenuFliesThroughLevelsWithNoFella()
     {
-        using (Harness h = new Harness(0))
+        using (Harness h = new Harness(Game.MainMenu))
         {
             h.Run("frames 2", "key RightAlt", "tap L", "frames 2", "unkey RightAlt", "frames 60");
             Assert.Equal(2, Scene);

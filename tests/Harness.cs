@@ -23,7 +23,7 @@ public sealed class Harness : IDisposable
     /// Boots and loads scene. language is set (and stored) first unless null; setup runs after
     /// boot, before the scene loads (PlayerPrefs, Globals ...).
     /// </summary>
-    public Harness(int scene = 0, SystemLanguage? language = SystemLanguage.English, Action setup = null)
+    public Harness(int scene = Game.MainMenu, SystemLanguage? language = SystemLanguage.English, Action setup = null)
     {
         DataFolder = Path.Combine(Path.GetTempPath(), "stilts-test-" + Guid.NewGuid().ToString("N"));
         Boot(scene, language, setup);
@@ -32,7 +32,7 @@ public sealed class Harness : IDisposable
     /// <summary>
     /// A new run of the player on the same data folder (the game's statics start over).
     /// </summary>
-    public void Restart(int scene = 0, Action setup = null)
+    public void Restart(int scene = Game.MainMenu, Action setup = null)
     {
         Boot(scene, null, setup);
     }

@@ -75,7 +75,7 @@ public class IronTests
             {
                 Assert.Contains("Button-IronFella/Text: Iron Fella (Locked)", s);
                 Assert.Contains("NewGame/DescText: Complete the Single Player Campaign", s);
-                Assert.Equal(0, Scene);
+                Assert.Equal(Game.MainMenu, Scene);
                 Assert.Equal(Mode.SP, Globals.CurrentMode);
                 return;
             }
@@ -155,10 +155,10 @@ public class IronTests
             Win(h);
             float total = Harness.Get<SaveCode>("LevelStuff").IF_time;
             h.Run("tap Return", "frames 100");
-            Assert.Equal(41, Scene);
+            Assert.Equal(Game.FinalCutscene, Scene);
 
             h.Run("key Escape", "frames 60", "unkey Escape", "frames 100");
-            Assert.Equal(42, Scene);
+            Assert.Equal(Game.Ending, Scene);
             string s = h.Run("show");
             Assert.Contains("Canvas/Text_IF_Done: IRON FELLA COMPLETE!", s);
             Assert.Equal(1, Harness.Get<SaveCode>("LevelStuff").clothes[307]);
@@ -174,7 +174,7 @@ public class IronTests
             Assert.DoesNotContain("Text_SortTop", s);
 
             h.Run("tap Space", "frames 100");
-            Assert.Equal(0, Scene);
+            Assert.Equal(Game.MainMenu, Scene);
         }
     }
 
@@ -182,10 +182,10 @@ public class IronTests
     [Fact]
     public void IronEndingIgnoresKeysJustAfterTheBoardOpensThenRStartsANewRun()
     {
-        using (Harness h = new Harness(42, setup: () => Globals.CurrentMode = Mode.Iron))
+        using (Harness h = new Harness(Game.Ending, setup: () => Globals.CurrentMode = Mode.Iron))
         {
             h.Run("frames 2", "tap A", "frames 5", "tap R", "frames 100");
-            Assert.Equal(42, Scene);
+            Assert.Equal(Game.Ending, Scene);
             h.Run("tap R", "frames 100");
             Assert.Equal(2, Scene);
             Assert.Equal(Mode.Iron, Globals.CurrentMode);
@@ -198,7 +198,7 @@ public class IronTests
     [Fact]
     public void FinalCutsceneListsSkippedLevelsInChineseAndAHeldSkipReturnsToTheMenu()
     {
-        using (Harness h = new Harness(41, SystemLanguage.ChineseSimplified, Save(40, 4, 39)))
+        using (Harness h = new Harness(Game.FinalCutscene, SystemLanguage.ChineseSimplified, Save(40, 4, 39)))
         {
             string s = h.Run("frames 2", "key Escape", "frames 2", "show");
             Assert.Contains("Text_Levellist1: 关卡 4: " + Info(4).NameCHI, s);
@@ -207,10 +207,10 @@ public class IronTests
             Assert.Contains("Canvas/LevelSkipText: （按住Esc键跳过）", s);
             SaveCode save = Harness.Get<SaveCode>("LevelStuff");
             save.Load(40);
-            Assert.NotEqual(42, save.currentLevel);
+            Assert.NotEqual(Game.Ending, save.currentLevel);
 
             h.Run("frames 60", "unkey Escape", "frames 100");
-            Assert.Equal(0, Scene);
+            Assert.Equal(Game.MainMenu, Scene);
             Assert.Single(Regex.Matches(h.Log, "changing scene to 0"));
         }
     }
@@ -220,20 +220,20 @@ public class IronTests
     [Fact]
     public void FinalCutsceneWithNothingSkippedSavesPlaysAndAHeldSkipGoesToTheEnding()
     {
-        using (Harness h = new Harness(41, setup: Save(40)))
+        using (Harness h = new Harness(Game.FinalCutscene, setup: Save(40)))
         {
             string s = h.Run("frames 2", "show");
             Assert.DoesNotContain("SkippedLevels", s);
             Assert.True(Harness.Get<Animation>("Anim").isPlaying);
             SaveCode save = Harness.Get<SaveCode>("LevelStuff");
             save.Load(40);
-            Assert.Equal(42, save.currentLevel);
+            Assert.Equal(Game.Ending, save.currentLevel);
 
             h.Run("key Escape", "frames 40", "unkey Escape", "frames 1", "key Escape", "frames 40",
                 "unkey Escape", "frames 100");
-            Assert.Equal(41, Scene);
+            Assert.Equal(Game.FinalCutscene, Scene);
             h.Run("key Escape", "frames 60", "unkey Escape", "frames 100");
-            Assert.Equal(42, Scene);
+            Assert.Equal(Game.Ending, Scene);
             Assert.Single(Regex.Matches(h.Log, "changing scene to 42"));
         }
     }
@@ -243,21 +243,21 @@ public class IronTests
     [Fact]
     public void TheFinalCutsceneAndTheCampaignEndingEndWithTheirClipsTheIronEndingWaits()
     {
-        using (Harness h = new Harness(41, setup: Save(40)))
+        using (Harness h = new Harness(Game.FinalCutscene, setup: Save(40)))
         {
             h.Run("frames 490");
-            Assert.Equal(41, Scene);
+            Assert.Equal(Game.FinalCutscene, Scene);
             h.Run("frames 70");
-            Assert.Equal(42, Scene);
+            Assert.Equal(Game.Ending, Scene);
             h.Run("frames 990");
-            Assert.Equal(42, Scene);
+            Assert.Equal(Game.Ending, Scene);
             h.Run("frames 70");
-            Assert.Equal(0, Scene);
+            Assert.Equal(Game.MainMenu, Scene);
         }
-        using (Harness h = new Harness(42, setup: () => Globals.CurrentMode = Mode.Iron))
+        using (Harness h = new Harness(Game.Ending, setup: () => Globals.CurrentMode = Mode.Iron))
         {
             h.Run("frames 1100");
-            Assert.Equal(42, Scene);
+            Assert.Equal(Game.Ending, Scene);
         }
     }
 
@@ -267,7 +267,7 @@ public class IronTests
     [Fact]
     public void CampaignEndingUnlocksItsItemAndANetHoldOfOverASecondReturnsToTheMenu()
     {
-        using (Harness h = new Harness(42))
+        using (Harness h = new Harness(Game.Ending))
         {
             string s = h.Run("frames 2", "show");
             Assert.Equal(1, Harness.Get<SaveCode>("LevelStuff").clothes[304]);
@@ -276,10 +276,10 @@ public class IronTests
 
             h.Run("unkey A", "key Escape", "frames 40", "unkey Escape", "frames 15", "key Escape",
                 "frames 20", "unkey Escape", "frames 100");
-            Assert.Equal(42, Scene);
+            Assert.Equal(Game.Ending, Scene);
             h.Run("key Escape", "frames 40", "unkey Escape", "frames 15", "key Escape", "frames 30",
                 "unkey Escape", "frames 100");
-            Assert.Equal(0, Scene);
+            Assert.Equal(Game.MainMenu, Scene);
         }
     }
 }

@@ -123,7 +123,7 @@ public class MultiplayerTests
             h.Run("tap Return", "frames 60");
             Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
             h.Run("key Return", "frames 60", "unkey Return", "frames 100");
-            Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal(Game.MainMenu, SceneManager.GetActiveScene().buildIndex);
             Assert.Contains("Code/Menu/Buttons/Button-Multiplayer", h.Run("show"));
         }
     }
