@@ -238,9 +238,9 @@ public static class Commands
                 output.WriteLine("  selected: " + PathOf(mi.Buttons[mi.IndNum]));
             }
         }
-        foreach (string label in GUI.LastFrameLabels)
+        foreach (string text in GUI.LastFrameTexts)
         {
-            output.WriteLine("  gui: " + OneLine(label));
+            output.WriteLine("  gui: " + OneLine(text));
         }
     }
 

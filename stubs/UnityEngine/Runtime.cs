@@ -261,10 +261,10 @@ namespace UnityEngine
     {
         static List<string> s_Current = new List<string>();
 
-        public static IReadOnlyList<string> LastFrameLabels { get; private set; } = new List<string>();
+        public static IReadOnlyList<string> LastFrameTexts { get; private set; } = new List<string>();
 
         internal static void BeginFrame() { s_Current = new List<string>(); }
-        internal static void EndFrame() { LastFrameLabels = s_Current; }
+        internal static void EndFrame() { LastFrameTexts = s_Current; }
 
         public static void Box(Rect position, string text)
         {
