@@ -34,7 +34,7 @@ namespace UnityEngine
 
         public void MovePosition(Vector3 p) { transform.position = p; }
 
-        /// <summary>Kinematic bodies take no forces, as in Unity.</summary>
+        /// <summary>The velocity change a force gives by its mode; kinematic bodies take none (AddForce, AddTorque), as in Unity.</summary>
         static Vector3 Change(Vector3 f, ForceMode mode, float mass)
         {
             switch (mode)
